@@ -1,0 +1,43 @@
+using OBTAVEL;
+using DG.Tweening;
+using UnityEngine;
+
+public class BiscuitDecoration : MonoBehaviour {
+
+    public GameObject pudra;
+
+    void Start()
+    {
+        AudioController.ReleaseStreams();
+        AudioController.PlaySound("hp-107");
+    }
+    void OnEnable()
+    {
+        EasyTouch.On_TouchStart += Tap;
+    }
+    void OnDisable()
+    {
+        EasyTouch.On_TouchStart -= Tap;
+    }
+
+    void Tap(Gesture gesture)
+    {
+        // A repeated tap replays the animation and queues another scene switch.
+        if(gesture.pickedObject== pudra)
+        {
+            pudra.GetComponent<Animator>().Play("pudra");
+            // Waits 7 s for the dusting animation. The object tagged "DontDestroyFull" is kept
+            // across the load, and the flag tells the eating scene which dish it is.
+            DOVirtual.DelayedCall(7, () =>
+            {
+                DontDestroyOnLoad(GameObject.FindWithTag("DontDestroyFull"));
+                EatingController.biscuit = true;
+                SceneLoader.SwitchToScene(Scenes.Eating);
+            });
+        }
+    }
+    void Update()
+    {
+
+    }
+}

@@ -1,0 +1,83 @@
+using DG.Tweening;
+using UnityEngine;
+
+/// <summary>
+/// Carries a spawned item from the basket into the dish and handles taps on it.
+/// </summary>
+public class JamMoveOutBasket : MonoBehaviour
+{
+	private void Start()
+	{
+		base.gameObject.AddComponent<Rigidbody2D>();
+		// Kept kinematic during the scripted fall so physics does not fight the tween.
+		GetComponent<Rigidbody2D>().isKinematic = true;
+		base.gameObject.transform.DOMove(Jam.Instance.PointList[1].transform.position, 0.1f).OnComplete(delegate
+		{
+			base.gameObject.GetComponent<SpriteRenderer>().sortingOrder = 12;
+			GetComponent<Rigidbody2D>().isKinematic = false;
+			base.gameObject.transform.DOLocalMove(new Vector3(Jam.Instance.PointList[2].transform.localPosition.x + Random.Range(-1.5f, 1.5f), Jam.Instance.PointList[2].transform.localPosition.y + Random.Range(-0.8f, 1f)), 0.3f).SetEase(Ease.InSine);
+		}).SetEase(Ease.InSine);
+	}
+
+	private void OnMouseDown()
+	{
+		if (base.tag == "fruit")
+		{
+			AudioController.ReleaseStreams();
+			// Random.Range with ints excludes the upper bound: picks 130..132.
+			AudioController.PlaySound("hp-" + Random.Range(130, 133));
+			int num = Random.Range(0, 100);
+			GetComponent<Rigidbody2D>().isKinematic = true;
+			// About a one-in-ten chance per tapped fruit to release the bug, at most once per
+			// scene.
+			if (num >= 90 && !Jam.Instance.IsTarakanKill)
+			{
+				TarakanObj.TarakanMove();
+				Jam.Instance.Tarakan.SetActive(value: true);
+				Jam.Instance.IsTarakanKill = true;
+			}
+			DOVirtual.DelayedCall(0.1f, delegate
+			{
+				// Delayed so the fruit has left the dish before the check runs.
+				if (!Jam.Instance.DishFruit() && Jam.Instance.DishOver())
+				{
+					AudioController.ReleaseStreams();
+					AudioController.PlaySound("hp-139");
+				}
+			});
+			Fruit();
+		}
+		else if (base.tag == "other")
+		{
+			Other();
+		}
+	}
+
+	private void Fruit()
+	{
+		base.transform.DOMoveX(Jam.Instance.PointToBank[2].transform.position.x, 0.3f).SetEase(Ease.OutCubic);
+		base.transform.DOMoveY(Jam.Instance.PointToBank[2].transform.position.y, 0.3f).OnComplete(delegate
+		{
+			base.transform.SetParent(Jam.Instance.Bank.transform);
+			GetComponent<Rigidbody2D>().isKinematic = false;
+			GetComponent<AudioSource>().enabled = true;
+			if (!Jam.Instance.DishFruit())
+			{
+				// Resetting countObj to 0 after the last fruit lets the next round start.
+				Jam.Instance.countObj = 0;
+				CamProperties.CamSize.CamProperties(CamProperties.CamSize.CamPosX, CamProperties.CamSize.CamPosY, CamProperties.CamSize.CamOrthoSize, 1f, false);
+			}
+			Jam.Instance.allfruit++;
+			base.gameObject.AddComponent<JamStoveCollision>();
+			// Removes only this component; the fruit object stays in the jar.
+			Object.Destroy(this);
+		}).SetEase(Ease.OutBack, 5f);
+	}
+
+	private void Other()
+	{
+		AudioController.ReleaseStreams();
+		// Picks 133..136.
+		AudioController.PlaySound("hp-" + Random.Range(133, 137));
+	}
+}

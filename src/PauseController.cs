@@ -1,0 +1,65 @@
+using UnityEngine;
+using DG.Tweening;
+public class PauseController : MonoBehaviour {
+    bool pannel_shown;
+
+    public Ease    easing = Ease.InCubic;
+    public float   anim_duration = 0.2f;
+    public RectTransform pannel;
+    public GameObject blocker;
+
+    public void OnEnable() {
+        // Starts hidden with no tween, so time scale and audio pause are left as they are.
+        ShowPannel(false, false);
+        OBTAVEL.CanvasBlocker.OnClick += OnBlockerClick;
+    }
+
+    public void OnDisable() {
+        OBTAVEL.CanvasBlocker.OnClick -= OnBlockerClick;
+    }
+
+    void OnBlockerClick()
+    {
+        ShowPannel(false);
+    }
+
+    void ShowPannel(bool param, bool use_tween = true)
+    {
+        pannel_shown = param;
+        if (use_tween) {
+            if (pannel_shown) {
+                pannel.gameObject.SetActive (true);
+                // Time and sound freeze at once when opening, but resume only after the closing
+                // tween completes.
+                Time.timeScale = 0;
+                AudioListener.pause = true;
+            }
+            // Shown scale is 2 when tweened but 1 when set directly.
+            pannel.DOScale (pannel_shown? 2 : 0, anim_duration).SetEase (easing)
+                .OnComplete (() => {
+                    if (!pannel_shown) {
+                        Time.timeScale = 1;
+                        AudioListener.pause = false;
+                        pannel.gameObject.SetActive (false);
+                    }
+                });
+        } else  {
+            // This path never touches Time.timeScale or AudioListener.pause.
+            pannel.localScale = pannel_shown? Vector3.one : Vector3.zero;
+            pannel.gameObject.SetActive(pannel_shown);
+        }
+        blocker.SetActive(pannel_shown);
+    }
+
+    public void OpenSettingsPannel() {
+        ShowPannel(!pannel_shown);
+    }
+
+    void qa(){
+        if (!pannel_shown) {
+            Time.timeScale = 1;
+            AudioListener.pause = false;
+            pannel.gameObject.SetActive (false);
+        }
+    }
+}

@@ -1,0 +1,158 @@
+using OBTAVEL;
+using System.Collections;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+/// <summary>
+/// Main menu: the play, info, sound and language buttons call these public methods from the UI.
+/// </summary>
+public class gui : MonoBehaviour
+{
+    public Animator play, infomenu, peppa;
+    private int knopka;
+    private bool viewinfopanel, vklsound;
+    public Image sounds, languages;
+    public Sprite nosound, onsound, portugal, russian, english, espan, franse;
+    private string BackMusic = "GameBackground";
+    void Start()
+    {
+        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        // Menu initialisation runs only in the scene named "menu".
+        if (SceneManager.GetActiveScene().name == "menu")
+        {
+            play.Play("idle");
+            peppa.SetTrigger("idle");
+            infomenu.Play("idleinfo");
+            viewinfopanel = false;
+            vklsound = true;
+
+            // Picks the flag from the device language. Unsupported languages fall back to English.
+            if(Application.systemLanguage==SystemLanguage.Russian){
+                languages.sprite = russian;
+            }
+            else if (Application.systemLanguage == SystemLanguage.English)
+            {
+                languages.sprite = english;
+            }
+            else if (Application.systemLanguage == SystemLanguage.Spanish)
+            {
+                languages.sprite = espan;
+            }
+            else if (Application.systemLanguage == SystemLanguage.French)
+            {
+                languages.sprite = franse;
+            }
+            else if (Application.systemLanguage == SystemLanguage.Portuguese)
+            {
+                languages.sprite = portugal;
+            }
+            else
+            {
+                languages.sprite = english;
+            }
+            Debug.Log(Application.systemLanguage);
+        }
+
+    }
+
+
+    void Update()
+    {
+
+    }
+
+    public void playgame()
+    {
+        play.Play("play");
+        knopka = 1;
+        StartCoroutine(Wait());
+    }
+
+    public void info()
+    {
+        if (viewinfopanel == true)
+        {
+            infomenu.Play("infonazad");
+            viewinfopanel = false;
+        }
+        else if (viewinfopanel == false)
+        {
+            infomenu.Play("infomenu");
+            viewinfopanel = true;
+        }
+    }
+
+    /// <summary>
+    /// This only swaps the icon. No sound setting is changed here.
+    /// </summary>
+    public void sound()
+    {
+        if (vklsound == true)
+        {
+            sounds.sprite = nosound;
+            vklsound = false;
+        }
+        else if (vklsound == false)
+        {
+            sounds.sprite = onsound;
+            vklsound = true;
+        }
+    }
+
+    /// <summary>
+    /// Cycles russian → english → portugal → espan → franse → russian. If some other sprite is
+    /// shown, the sprite stays unchanged.
+    /// </summary>
+    public void lang()
+    {
+        if (languages.sprite == russian)
+        {
+            languages.sprite = english;
+        }
+        else if (languages.sprite == english)
+        {
+            languages.sprite = portugal;
+        }
+        else if (languages.sprite == portugal)
+        {
+            languages.sprite = espan;
+        }
+        else if (languages.sprite == espan)
+        {
+            languages.sprite = franse;
+        }
+        else if (languages.sprite == franse)
+        {
+            languages.sprite = russian;
+        }
+    }
+
+    public void exit()
+    {
+        Application.Quit();
+    }
+
+    public void menu()
+    {
+        SceneLoader.SwitchToScene(Scenes.MainMenu);
+    }
+    
+
+    /// <summary>
+    /// The 0.45 s delay lets the play button animation show before loading the main scene.
+    /// </summary>
+    public IEnumerator Wait()
+    {
+        yield return new WaitForSeconds(0.45f);
+        if (knopka == 1)
+        {
+            SceneLoader.SwitchToScene(Scenes.main);
+        }
+
+    }
+    public void sitecompany()
+    {
+        Application.OpenURL("http://www.developer-site.example/");
+    }
+}

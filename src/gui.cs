@@ -18,8 +18,8 @@ public class gui : MonoBehaviour
     void Start()
     {
         Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
-        // Menu initialisation runs only in the scene named "menu".
-        if (SceneManager.GetActiveScene().name == "menu")
+        // Menu initialisation runs only in the main menu scene.
+        if (SceneManager.GetActiveScene().name == "MainMenu")
         {
             play.Play("idle");
             peppa.SetTrigger("idle");

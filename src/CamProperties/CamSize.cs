@@ -100,7 +100,7 @@ namespace CamProperties{
         /// <param name="TimeTween">Время анимации</param>
         /// <param name="restart">Параметр вызова возврата к исходной позиции</param>
         /// <param name="DelayCall">Задержка выполения метода</param>
-        public static void CamProperties(float PosXCam, float PosYCam, float OrthoSizeCam, float TimeTween, bool restart, float DelayCall){
+        public static void CamProperties(float PosXCam, float PosYCam, float OrthoSizeCam, float TimeTween = 1f, bool restart = false, float DelayCall = 0f){
             DOVirtual.DelayedCall(DelayCall, () => { 
                 if(restart == true){
                     Camera.main.DOOrthoSize(CamOrthoSize, 1f);

@@ -54,7 +54,7 @@ namespace OBTAVEL
         [RuntimeInitializeOnLoadMethod(RuntimeInitializeLoadType.BeforeSceneLoad)]
         private static void StaticAwake()
         {
-
+            InitLanguage();
         }
 
         /// <summary>

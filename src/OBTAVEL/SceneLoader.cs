@@ -149,7 +149,7 @@ namespace OBTAVEL
 		{
 			for (int i = 0; i < SceneManager.sceneCount; i++)
 			{
-				Scene scene = SceneManager.GetSceneAt(i);
+				UnityEngine.SceneManagement.Scene scene = SceneManager.GetSceneAt(i);
 				if (scene.name == scene_name && scene.isLoaded)
 					return true;
 			}

@@ -1,0 +1,115 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace Play
+{
+    /// <summary>
+    /// What the player and the device do to the game: start it, let time pass, touch, drag and click,
+    /// press keys, and (since the scenes have no animation clips) fire the clips' events.
+    /// </summary>
+    public static class Host
+    {
+        /// <summary> Loads build scene 0 the way the player starts the game. </summary>
+        public static void Start()
+        {
+            Engine.buildScenes = SceneTable.Names;
+            Engine.SceneBuilder = SceneTable.Build;
+            Engine.Boot(typeof(OBTAVEL.SceneLoader).Assembly);
+        }
+
+        public static void Wait(float seconds) => Engine.Wait(seconds);
+
+        /// <summary> An object of the loaded scenes by name: an active one first, else an inactive one. </summary>
+        public static GameObject Find(string name)
+        {
+            GameObject[] all = Engine.Objects().Where(o => o.name == name).ToArray();
+            GameObject found = all.FirstOrDefault(o => o.activeInHierarchy) ?? all.FirstOrDefault();
+            if (found == null) throw new ArgumentException("no object named '" + name + "' in scene " + SceneManager.GetActiveScene().name);
+            return found;
+        }
+
+        /// <summary> A screen point: an object's name, or world coordinates "x,y". </summary>
+        static Vector3 ScreenPoint(string target)
+        {
+            string[] xy = target.Split(',');
+            Vector3 world = xy.Length == 2 && float.TryParse(xy[0], NumberStyles.Float, CultureInfo.InvariantCulture, out float x)
+                ? new Vector3(x, float.Parse(xy[1], CultureInfo.InvariantCulture)) : Find(target).transform.position;
+            return Camera.main.WorldToScreenPoint(world);
+        }
+
+        public static void Tap(string target) => Hold(target, 0);
+
+        /// <summary> Presses on the target, keeps pressing for the given time, then lets go. </summary>
+        public static void Hold(string target, float seconds)
+        {
+            Input.mousePosition = ScreenPoint(target);
+            Input.SetMouseButton(0, true);
+            Engine.Frame();
+            Engine.Wait(seconds);
+            Input.SetMouseButton(0, false);
+            Engine.Frame();
+        }
+
+        /// <summary> Presses on one target, moves to the other over the given time, then lets go. </summary>
+        public static void Drag(string from, string to, float seconds = 0.5f)
+        {
+            Vector3 start = ScreenPoint(from), end = ScreenPoint(to);
+            Input.mousePosition = start;
+            Input.SetMouseButton(0, true);
+            Engine.Frame();
+            int frames = Math.Max(1, (int)(seconds / Time.fixedDeltaTime));
+            for (int i = 1; i <= frames; i++)
+            {
+                Input.mousePosition = Vector3.Lerp(start, end, i / (float)frames);
+                Engine.Frame();
+            }
+            Input.SetMouseButton(0, false);
+            Engine.Frame();
+        }
+
+        /// <summary> Clicks a UI element: a button, a toggle or a click handler. </summary>
+        public static void Click(string name)
+        {
+            GameObject go = Find(name);
+            if (!go.activeInHierarchy) throw new ArgumentException(name + " is not shown");
+            if (go.GetComponent<Button>() is Button button) button.onClick.Invoke();
+            else if (go.GetComponent<Toggle>() is Toggle toggle) toggle.isOn = !toggle.isOn;
+            else if (go.GetComponent<IPointerClickHandler>() is IPointerClickHandler handler) handler.OnPointerClick(new PointerEventData());
+            else throw new ArgumentException(name + " cannot be clicked");
+            Engine.Frame();
+        }
+
+        public static void Key(KeyCode key)
+        {
+            Input.PressKey(key);
+            Engine.Frame();
+        }
+
+        /// <summary> Calls an animation event on an object's scripts, as its clip would. </summary>
+        public static void Event(string name, string method)
+        {
+            Find(name).SendMessage(method);
+            Engine.Frame();
+        }
+
+        /// <summary> Puts an object at a world position, as an animation clip would move it. </summary>
+        public static void Move(string name, float x, float y)
+        {
+            Transform t = Find(name).transform;
+            t.position = new Vector3(x, y, t.position.z);
+            Engine.Frame();
+        }
+
+        /// <summary> Opens a scene directly, as the editor would. </summary>
+        public static void Scene(string name)
+        {
+            SceneManager.LoadScene(name, LoadSceneMode.Single);
+            Engine.Frame();
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace CamProperties
+{
+    /// <summary> The axis a CamSize.CamProperties move goes along. </summary>
+    public enum Pos
+    {
+        X,
+        Y
+    }
+}

@@ -1,0 +1,55 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Play;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// One game for all tests, started once as the player starts it (the game's static state lives as
+    /// long as the process, as on a phone). Tests go on from wherever the previous one left the game.
+    /// </summary>
+    public sealed class GameFixture
+    {
+        public readonly List<string> boot;
+
+        public GameFixture()
+        {
+            PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "cooking-tests-" + System.Guid.NewGuid() + ".json");
+            Random.generator = new System.Random(7);
+            Host.Start();
+            Host.Wait(5);
+            boot = Engine.records.ToList();
+        }
+    }
+
+    [CollectionDefinition("game")]
+    public sealed class GameCollection : ICollectionFixture<GameFixture> { }
+
+    /// <summary> Helpers every test class shares. </summary>
+    public abstract class GameTest
+    {
+        int mark;
+
+        /// <summary> Records reported since the last call. </summary>
+        protected List<string> Since()
+        {
+            List<string> lines = Engine.records.Skip(mark).ToList();
+            mark = Engine.records.Count;
+            return lines;
+        }
+
+        protected static string Scene => SceneManager.GetActiveScene().name;
+
+        /// <summary> Opens a scene the way the game does, through its scene loader. </summary>
+        protected static void SwitchTo(OBTAVEL.Scenes scene)
+        {
+            OBTAVEL.SceneLoader.SwitchToScene(scene);
+            Host.Wait(2);
+            Assert.Equal(scene.ToString(), Scene);
+        }
+    }
+}

@@ -24,11 +24,15 @@ namespace Play
 
         public static void Wait(float seconds) => Engine.Wait(seconds);
 
-        /// <summary> An object of the loaded scenes by name: an active one first, else an inactive one. </summary>
+        /// <summary>
+        /// An object of the loaded scenes by name. Of several with one name, one that can still be
+        /// touched comes first, then an active one, then an inactive one.
+        /// </summary>
         public static GameObject Find(string name)
         {
             GameObject[] all = Engine.Objects().Where(o => o.name == name).ToArray();
-            GameObject found = all.FirstOrDefault(o => o.activeInHierarchy) ?? all.FirstOrDefault();
+            GameObject found = all.FirstOrDefault(o => o.activeInHierarchy && o.GetComponents<Collider2D>().Any(c => c.enabled))
+                ?? all.FirstOrDefault(o => o.activeInHierarchy) ?? all.FirstOrDefault();
             if (found == null) throw new ArgumentException("no object named '" + name + "' in scene " + SceneManager.GetActiveScene().name);
             return found;
         }
@@ -97,11 +101,14 @@ namespace Play
             Engine.Frame();
         }
 
-        /// <summary> Puts an object at a world position, as an animation clip would move it. </summary>
+        /// <summary>
+        /// Puts an object (or, for "#tag", every active object with that tag) at a world position, as
+        /// an animation clip would move it.
+        /// </summary>
         public static void Move(string name, float x, float y)
         {
-            Transform t = Find(name).transform;
-            t.position = new Vector3(x, y, t.position.z);
+            GameObject[] moved = name.StartsWith("#") ? GameObject.FindGameObjectsWithTag(name.Substring(1)) : new[] { Find(name) };
+            foreach (GameObject go in moved) go.transform.position = new Vector3(x, y, go.transform.position.z);
             Engine.Frame();
         }
 

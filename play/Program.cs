@@ -19,7 +19,7 @@ namespace Play
   tap <object>                   touch an object and let go
   hold <object> <seconds>        touch an object and keep touching
   drag <object> <object|x,y> [seconds]   touch, move, let go
-  move <object> <x> <y>          put an object somewhere, as an animation would
+  move <object|#tag> <x> <y>     put an object (or all with a tag) somewhere, as an animation would
   click <ui object>              click a button, toggle or clickable panel
   key <key>                      press a key (escape is the phone's back key)
   event <object> <method>        fire an animation event on an object
@@ -98,7 +98,9 @@ names with spaces go in quotes: tap ""банка (1)""";
         static void Show(GameObject go, string indent)
         {
             string scripts = string.Join(", ", go.GetComponents<MonoBehaviour>().Select(c => c.GetType().Name));
-            Console.WriteLine(indent + go.name + (go.tag != "Untagged" ? " #" + go.tag : "") + (go.activeSelf ? "" : " (hidden)") + (scripts.Length > 0 ? " [" + scripts + "]" : ""));
+            Vector3 p = go.transform.position;
+            Console.WriteLine(indent + go.name + (go.tag != "Untagged" ? " #" + go.tag : "") + string.Format(CultureInfo.InvariantCulture, " at {0:0.##},{1:0.##}", p.x, p.y)
+                + (go.activeSelf ? "" : " (hidden)") + (scripts.Length > 0 ? " [" + scripts + "]" : ""));
             foreach (Transform child in go.transform) Show(child.gameObject, indent + "  ");
         }
 

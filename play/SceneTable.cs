@@ -21,7 +21,9 @@ namespace Play
     {
         public static readonly string[] Names =
         {
-            "InitScene", "OBTAVEL_Splash", "Push", "MainMenu", "main",
+            "InitScene", "OBTAVEL_Splash", "Push", "MainMenu", "main", "Biscuit", "BiscuitOven", "BiscuitDecoration",
+            "IceCream", "Ekler", "Jam", "JamStove", "JamInBank", "level1", "level2", "stolkeks", "level3", "stoltort",
+            "level4", "Eating",
         };
 
         static int placed;
@@ -45,6 +47,21 @@ namespace Play
             ["Push"] = () => { },
             ["MainMenu"] = MainMenu,
             ["main"] = RecipeBook,
+            ["Biscuit"] = BiscuitBowl,
+            ["BiscuitOven"] = BiscuitOven,
+            ["BiscuitDecoration"] = BiscuitDecoration,
+            ["IceCream"] = IceCream,
+            ["Ekler"] = Ekler,
+            ["Eating"] = Eating,
+            ["Jam"] = Jam,
+            ["JamStove"] = JamStove,
+            ["JamInBank"] = JamInBank,
+            ["level1"] = Pancakes,
+            ["level2"] = CupcakeOven,
+            ["stolkeks"] = CupcakeTable,
+            ["level3"] = CakeOven,
+            ["stoltort"] = CakeTable,
+            ["level4"] = Eggs,
         };
 
         // ----- placeholders -----
@@ -52,14 +69,57 @@ namespace Play
         /// <summary> A blank piece of art at the next free place, optionally under a parent. </summary>
         public static GameObject Art(string name, string tag = "Untagged", Transform parent = null, params Type[] extra)
         {
+            GameObject go = Plain(name, tag, parent);
+            if (!extra.Any(t => typeof(Collider2D).IsAssignableFrom(t))) go.AddComponent<BoxCollider2D>();
+            go.AddComponent<Animator>();
+            foreach (Type t in extra) go.AddComponent(t);
+            return go;
+        }
+
+        /// <summary> Art that is only seen: no collider, no animator. </summary>
+        static GameObject Plain(string name, string tag = "Untagged", Transform parent = null)
+        {
             GameObject go = new GameObject(name) { tag = tag };
             go.transform.position = new Vector3(-7 + placed % 8 * 2f, 3.5f - placed / 8 * 1.8f);
             placed++;
             if (parent != null) go.transform.SetParent(parent, true);
             go.AddComponent<SpriteRenderer>();
-            go.AddComponent<BoxCollider2D>();
-            go.AddComponent<Animator>();
-            foreach (Type t in extra) go.AddComponent(t);
+            return go;
+        }
+
+        static GameObject At(GameObject go, float x, float y)
+        {
+            go.transform.position = new Vector3(x, y, go.transform.position.z);
+            return go;
+        }
+
+        static Animator Anim(GameObject go) => go.GetComponent<Animator>();
+
+        /// <summary> An object whose clips fire animation events. </summary>
+        static GameObject Events(GameObject go)
+        {
+            go.AddComponent<EventSoundController>();
+            return go;
+        }
+
+        /// <summary> Timer digits and the like: text on a mesh. </summary>
+        static GameObject Digits(string name, Transform parent = null) => Art(name, "Untagged", parent, typeof(TextMesh), typeof(MeshRenderer));
+
+        static GameObject Prefab(string name, string tag, params Type[] extra) => Engine.MakePrefab(Art(name, tag, null, extra));
+
+        static GameObject Hidden(GameObject go)
+        {
+            go.SetActive(false);
+            return go;
+        }
+
+        /// <summary> The phone's back key leaves a recipe for the book. </summary>
+        static void Back(Scenes target = OBTAVEL.Scenes.main) => Script<SwitchBackToScene>(new GameObject("Back"), ("target_scene", target));
+
+        /// <summary> Art that 3D raycasts hit (the scripts that test Physics.Raycast by name). </summary>
+        static GameObject Solid(GameObject go)
+        {
+            go.AddComponent<BoxCollider>();
             return go;
         }
 
@@ -83,13 +143,14 @@ namespace Play
         /// <summary>
         /// Adds a script and fills its public fields as the Inspector would: the given values first (a
         /// number for an array or list makes that many placeholders), then a placeholder named after
-        /// the field for each empty object field.
+        /// the field for each empty object field. A field given as null stays empty (the script fills it).
         /// </summary>
         public static T Script<T>(GameObject go, params (string field, object value)[] set) where T : MonoBehaviour
         {
             T script = go.AddComponent<T>();
             foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public))
             {
+                bool named = set.Any(s => s.field == f.Name);
                 object given = set.FirstOrDefault(s => s.field == f.Name).value;
                 Type element = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.IsGenericType ? f.FieldType.GetGenericArguments()[0] : null;
                 if (given is int count && element != null)
@@ -103,7 +164,7 @@ namespace Play
                     }
                     given = items;
                 }
-                if (given != null) f.SetValue(script, given);
+                if (given != null || named) f.SetValue(script, given);
                 else if (f.GetValue(script) == null && Placeholder(f.FieldType, f.Name) is object made) f.SetValue(script, made);
             }
             return script;

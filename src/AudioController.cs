@@ -4,7 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// Plays the game's sounds by name when sounds are on. Voice lines (the current language's clips) play
-/// as streams that may overlap and that ReleaseStreams stops; every other clip is a one-shot effect.
+/// as streams that may overlap and that ReleaseStreams stops, while the character talks; every other
+/// clip is a one-shot effect.
 /// </summary>
 public static class AudioController
 {
@@ -22,6 +23,9 @@ public static class AudioController
             AudioSource stream = FreeStream();
             stream.clip = clip;
             stream.Play();
+            // The character talks for as long as the voice line lasts.
+            if (PepaAnimatorController.Instance)
+                PepaAnimatorController.Instance.AnimatorPeppa(clip.length);
             return;
         }
 

@@ -633,28 +633,28 @@ public class EventSoundController : MonoBehaviour {
 
     public void qiwiGlassScale()
     {
-        // glassNum picks the fill sprite: 0–5 use the first, 6–11 the second, 12 and up the third,
-        // each with its own target scale and position.
+        // glassNum counts the fills of the six glasses and picks the fill sprite: 0–5 use the first,
+        // 6–11 the second, 12 and up the third, each with its own target scale and position.
         if (IceCream.Instance.glassNum <= 5)
         {
-            IceCream.Instance.glass[IceCream.Instance.glassNum].transform.FindChild("смузи_1").transform.DOScaleY(0.3065146f, 1f);
-            IceCream.Instance.glass[IceCream.Instance.glassNum].transform.FindChild("смузи_1").transform.DOScaleX(0.6015311f, 1f);
-            IceCream.Instance.glass[IceCream.Instance.glassNum].transform.FindChild("смузи_1").transform.DOLocalMoveY(-0.277f, 1f);
-            IceCream.Instance.glass[IceCream.Instance.glassNum].transform.FindChild("смузи_1").transform.DOLocalMoveX(-0.006f, 1f);
+            IceCream.Instance.glass[IceCream.Instance.glassNum % 6].transform.FindChild("смузи_1").transform.DOScaleY(0.3065146f, 1f);
+            IceCream.Instance.glass[IceCream.Instance.glassNum % 6].transform.FindChild("смузи_1").transform.DOScaleX(0.6015311f, 1f);
+            IceCream.Instance.glass[IceCream.Instance.glassNum % 6].transform.FindChild("смузи_1").transform.DOLocalMoveY(-0.277f, 1f);
+            IceCream.Instance.glass[IceCream.Instance.glassNum % 6].transform.FindChild("смузи_1").transform.DOLocalMoveX(-0.006f, 1f);
         }
         else if (IceCream.Instance.glassNum > 5 && IceCream.Instance.glassNum <= 11)
         {
-            IceCream.Instance.glass[IceCream.Instance.glassNum].transform.FindChild("смузи_1 (1)").transform.DOScaleY(0.608799f, 1f);
-            IceCream.Instance.glass[IceCream.Instance.glassNum].transform.FindChild("смузи_1 (1)").transform.DOScaleX(0.633598f, 1f);
-            IceCream.Instance.glass[IceCream.Instance.glassNum].transform.FindChild("смузи_1 (1)").transform.DOLocalMoveY(-0.154f, 1f);
-            IceCream.Instance.glass[IceCream.Instance.glassNum].transform.FindChild("смузи_1 (1)").transform.DOLocalMoveX(-0.005f, 1f);
+            IceCream.Instance.glass[IceCream.Instance.glassNum % 6].transform.FindChild("смузи_1 (1)").transform.DOScaleY(0.608799f, 1f);
+            IceCream.Instance.glass[IceCream.Instance.glassNum % 6].transform.FindChild("смузи_1 (1)").transform.DOScaleX(0.633598f, 1f);
+            IceCream.Instance.glass[IceCream.Instance.glassNum % 6].transform.FindChild("смузи_1 (1)").transform.DOLocalMoveY(-0.154f, 1f);
+            IceCream.Instance.glass[IceCream.Instance.glassNum % 6].transform.FindChild("смузи_1 (1)").transform.DOLocalMoveX(-0.005f, 1f);
         }
         else if(IceCream.Instance.glassNum > 11)
         {
-            IceCream.Instance.glass[IceCream.Instance.glassNum].transform.FindChild("смузи_1 (2)").transform.DOScaleY(0.7456106f, 1f);
-            IceCream.Instance.glass[IceCream.Instance.glassNum].transform.FindChild("смузи_1 (2)").transform.DOScaleX(0.6599616f, 1f);
-            IceCream.Instance.glass[IceCream.Instance.glassNum].transform.FindChild("смузи_1 (2)").transform.DOLocalMoveY(0.072f, 1f);
-            IceCream.Instance.glass[IceCream.Instance.glassNum].transform.FindChild("смузи_1 (2)").transform.DOLocalMoveX(-0.001f, 1f);
+            IceCream.Instance.glass[IceCream.Instance.glassNum % 6].transform.FindChild("смузи_1 (2)").transform.DOScaleY(0.7456106f, 1f);
+            IceCream.Instance.glass[IceCream.Instance.glassNum % 6].transform.FindChild("смузи_1 (2)").transform.DOScaleX(0.6599616f, 1f);
+            IceCream.Instance.glass[IceCream.Instance.glassNum % 6].transform.FindChild("смузи_1 (2)").transform.DOLocalMoveY(0.072f, 1f);
+            IceCream.Instance.glass[IceCream.Instance.glassNum % 6].transform.FindChild("смузи_1 (2)").transform.DOLocalMoveX(-0.001f, 1f);
         }
 
         // Advanced after every call, so the next event fills the next glass in the array.

@@ -18,7 +18,7 @@ public class JamStove : MonoBehaviour
     public Animator SugarSpoon;
     [HideInInspector]public bool startPos, colanderStart, fruitColander, IsBubble;
     public static int countSugar, countWater;
-    public static List<GameObject> FruitList;
+    public static List<GameObject> FruitList = new List<GameObject>();
     private int countFruitColor;
     public static Actions Action;
 
@@ -40,7 +40,8 @@ public class JamStove : MonoBehaviour
         {
             AudioController.PlaySound("hp-143");
         });
-        FruitList = new List<GameObject>();
+        // Fruit that reached the jar in the jam scene are already listed; fruit of an earlier round are gone.
+        FruitList.RemoveAll(fruit => !fruit);
         CamProperties.CamSize.CamStartProperties(Camera.main);
         CamProperties.CamSize.CamProperties(2,2,CamProperties.Pos.X,1);
     }

@@ -1,6 +1,7 @@
 // Stand-in for DOTween (DG.Tweening): tweens that really interpolate over the engine's simulated time,
 // with eases, loops, delayed calls and completion callbacks. A tween whose target is destroyed is
 // killed without callbacks (safe mode); an exception in a callback is logged and the tween goes on.
+// Init reads the project's DOTweenSettings from Resources (whether tweens ignore Time.timeScale).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -27,7 +28,7 @@ namespace DG.Tweening
         internal int loops = 1;
         internal LoopType loopType;
         internal Ease ease = Ease.OutQuad;
-        internal bool ignoreTimeScale, started;
+        internal bool ignoreTimeScale = DOTween.defaultTimeScaleIndependent, started;
         internal UnityEngine.Object target;
         internal Action begin;
         internal Action<float> apply;
@@ -85,15 +86,28 @@ namespace DG.Tweening
         static readonly List<Tween> tweens = new List<Tween>();
         static bool hooked;
 
+        public static bool defaultTimeScaleIndependent;
+
         sealed class Settings : IDOTweenInit
         {
-            public IDOTweenInit SetCapacity(int tweenersCapacity, int sequencesCapacity) => this;
+            public bool defaultTimeScaleIndependent = false;
+
+            public IDOTweenInit SetCapacity(int tweenersCapacity, int sequencesCapacity)
+            {
+                Engine.Log("[tween] capacity " + tweenersCapacity + " tweeners, " + sequencesCapacity + " sequences");
+                return this;
+            }
         }
 
         public static IDOTweenInit Init(bool? recycleAllByDefault = null, bool? useSafeMode = null, LogBehaviour? logBehaviour = null)
         {
             Hook();
-            return new Settings();
+            TextAsset asset = Resources.Load<TextAsset>("DOTweenSettings");
+            Settings settings = asset ? JsonUtility.FromJson<Settings>(asset.text) : new Settings();
+            defaultTimeScaleIndependent = settings.defaultTimeScaleIndependent;
+            Engine.Log("[tween] DOTween initialized, safe mode " + (useSafeMode ?? true) + ", log " + (logBehaviour ?? LogBehaviour.Default)
+                + ", time scale independent " + defaultTimeScaleIndependent);
+            return settings;
         }
 
         static void Hook()

@@ -1,6 +1,8 @@
 // Stand-in for UnityEngine's 2D and 3D physics over collider bounds: raycasts, picking under the pointer,
-// and a plain 2D body step (gravity, stop on entering a static or kinematic collider, OnCollisionEnter2D
-// when two colliders start to overlap and one of them is on a moving body).
+// and a plain 2D body step: gravity; a body that moves into a static or kinematic collider stops
+// there; OnCollisionEnter2D on both sides when a moving body starts to touch another collider.
+// Colliders are their bounds, so hollow shapes (bowls, jars) hold nothing: the host moves things in
+// and out of them, as the animations would.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -100,23 +102,18 @@ namespace UnityEngine
         }
 
         /// <summary>The object under a screen point, as the engine finds it for mouse messages: the
-        /// nearest 3D collider on the camera ray, else the top-most 2D collider at that point.</summary>
+        /// nearest 3D collider on the camera ray, else the top-most 2D collider at that point (of equal
+        /// ones, the one centred nearest).</summary>
         public static GameObject Pick(Vector3 screenPosition)
         {
             Camera cam = Camera.main;
             if (!cam) return null;
             Ray ray = cam.ScreenPointToRay(screenPosition);
             if (Raycast(ray, out RaycastHit hit)) return hit.collider.gameObject;
-            GameObject best = null;
-            int bestOrder = int.MinValue;
-            foreach (Collider2D c in Physics2D.Colliders())
-                if (c.bounds.Contains2D(ray.origin))
-                {
-                    Renderer r = c.GetComponent<Renderer>();
-                    int order = r != null ? r.sortingOrder : 0;
-                    if (order >= bestOrder) { bestOrder = order; best = c.gameObject; }
-                }
-            return best;
+            return Physics2D.Colliders().Where(c => c.bounds.Contains2D(ray.origin))
+                .OrderByDescending(c => c.GetComponent<Renderer>() is Renderer r ? r.sortingOrder : 0)
+                .ThenBy(c => ((Vector2)(c.bounds.center - ray.origin)).magnitude)
+                .Select(c => c.gameObject).FirstOrDefault();
         }
     }
 
@@ -177,6 +174,7 @@ namespace UnityEngine
         internal static void Simulate(float dt)
         {
             List<Collider2D> all = Colliders().Where(c => !c.isTrigger).ToList();
+            HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
             foreach (GameObject go in Engine.LiveObjects())
             {
                 Rigidbody2D body = go.GetComponent<Rigidbody2D>();
@@ -186,17 +184,15 @@ namespace UnityEngine
                 body.velocity += gravity * (body.gravityScale * dt);
                 Vector3 step = body.velocity * dt;
                 go.transform.position += step;
+                foreach (Collider2D c in own)
+                    foreach (Collider2D o in all)
+                        if (o.gameObject != go && c.Overlaps(o)) now.Add(c.GetHashCode() < o.GetHashCode() ? (c, o) : (o, c));
                 if (all.Any(o => o.gameObject != go && !Dynamic(o) && !before.Contains(o) && own.Any(c => c.Overlaps(o))))
                 {
                     go.transform.position -= step;
                     body.velocity = Vector2.zero;
                 }
             }
-            HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
-            foreach (Collider2D a in all.Where(Dynamic))
-                foreach (Collider2D b in all)
-                    if (b.gameObject != a.gameObject && a.Overlaps(b))
-                        now.Add(a.GetHashCode() < b.GetHashCode() ? (a, b) : (b, a));
             foreach ((Collider2D a, Collider2D b) in now)
                 if (!contacts.Contains((a, b)))
                 {

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Play;
@@ -44,12 +45,29 @@ namespace Tests
 
         protected static string Scene => SceneManager.GetActiveScene().name;
 
+        /// <summary> Opens a scene directly, as the editor would, and lets it start. </summary>
+        protected List<string> Open(string scene)
+        {
+            Host.Scene(scene);
+            Host.Wait(0.5f);
+            return Since();
+        }
+
+        /// <summary> Fires a clip's animation events on an object, in order. </summary>
+        protected static void Fire(string target, params string[] events)
+        {
+            foreach (string e in events) Host.Event(target, e);
+        }
+
+        protected static string At(Vector3 p) => p.x.ToString(CultureInfo.InvariantCulture) + "," + p.y.ToString(CultureInfo.InvariantCulture);
+
         /// <summary> Opens a scene the way the game does, through its scene loader. </summary>
-        protected static void SwitchTo(OBTAVEL.Scenes scene)
+        protected List<string> SwitchTo(OBTAVEL.Scenes scene)
         {
             OBTAVEL.SceneLoader.SwitchToScene(scene);
             Host.Wait(2);
             Assert.Equal(scene.ToString(), Scene);
+            return Since();
         }
     }
 }

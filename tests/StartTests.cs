@@ -18,5 +18,13 @@ namespace Tests
             Assert.Contains("[analytics] Unity StartApplication {}", game.boot);
             Assert.DoesNotContain(game.boot, l => l.StartsWith("[exception]") || l.StartsWith("[error]"));
         }
+
+        [Fact]
+        public void DOTweenIsSetUpBeforeTheFirstScene()
+        {
+            int init = game.boot.IndexOf("[tween] DOTween initialized, safe mode True, log Verbose, time scale independent True");
+            Assert.InRange(init, 0, game.boot.IndexOf("[scene] InitScene"));
+            Assert.Equal(init + 1, game.boot.IndexOf("[tween] capacity 200 tweeners, 10 sequences"));
+        }
     }
 }

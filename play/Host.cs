@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
@@ -23,6 +24,35 @@ namespace Play
         }
 
         public static void Wait(float seconds) => Engine.Wait(seconds);
+
+        /// <summary> Runs one typed command (see Program's help); a command it cannot run throws ArgumentException. </summary>
+        public static void Run(string line)
+        {
+            List<string> words = line.Split('"').SelectMany((part, i) => i % 2 == 1 ? new[] { part } : part.Split(' ', StringSplitOptions.RemoveEmptyEntries)).ToList();
+            string rest = string.Join(" ", words.Skip(1));
+            try
+            {
+                switch (words[0])
+                {
+                    case "wait": Wait(Number(words[1])); break;
+                    case "tap": Tap(rest); break;
+                    case "hold": Hold(words[1], Number(words[2])); break;
+                    case "drag": Drag(words[1], words[2], words.Count > 3 ? Number(words[3]) : 0.5f); break;
+                    case "move": Move(words[1], Number(words[2]), Number(words[3])); break;
+                    case "click": Click(rest); break;
+                    case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true)); break;
+                    case "event": Event(words[1], words[2]); break;
+                    case "scene": Scene(words[1]); break;
+                    default: throw new ArgumentException("unknown command; type help");
+                }
+            }
+            catch (Exception e) when (e is IndexOutOfRangeException || e is ArgumentOutOfRangeException || e is FormatException)
+            {
+                throw new ArgumentException("incomplete command: " + line);
+            }
+        }
+
+        static float Number(string text) => float.Parse(text, CultureInfo.InvariantCulture);
 
         /// <summary>
         /// An object of the loaded scenes by name. Of several with one name, one that can still be
@@ -102,13 +132,17 @@ namespace Play
         }
 
         /// <summary>
-        /// Puts an object (or, for "#tag", every active object with that tag) at a world position, as
-        /// an animation clip would move it.
+        /// Puts an object (or, for "#tag", every active object with that tag) at a world position, at
+        /// rest, as an animation clip or a hand would put it there.
         /// </summary>
         public static void Move(string name, float x, float y)
         {
             GameObject[] moved = name.StartsWith("#") ? GameObject.FindGameObjectsWithTag(name.Substring(1)) : new[] { Find(name) };
-            foreach (GameObject go in moved) go.transform.position = new Vector3(x, y, go.transform.position.z);
+            foreach (GameObject go in moved)
+            {
+                go.transform.position = new Vector3(x, y, go.transform.position.z);
+                if (go.GetComponent<Rigidbody2D>() is Rigidbody2D body) body.velocity = Vector2.zero;
+            }
             Engine.Frame();
         }
 

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -53,41 +52,17 @@ names with spaces go in quotes: tap ""банка (1)""";
         {
             Flush();
             Console.WriteLine("> " + line);
-            List<string> words = Split(line);
-            string rest = string.Join(" ", words.Skip(1));
             try
             {
-                switch (words[0])
-                {
-                    case "wait": Host.Wait(Number(words[1])); break;
-                    case "tap": Host.Tap(rest); break;
-                    case "hold": Host.Hold(words[1], Number(words[2])); break;
-                    case "drag": Host.Drag(words[1], words[2], words.Count > 3 ? Number(words[3]) : 0.5f); break;
-                    case "move": Host.Move(words[1], Number(words[2]), Number(words[3])); break;
-                    case "click": Host.Click(rest); break;
-                    case "key": Host.Key((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true)); break;
-                    case "event": Host.Event(words[1], words[2]); break;
-                    case "scene": Host.Scene(words[1]); break;
-                    case "list": List(); break;
-                    case "help": Console.WriteLine(Help); break;
-                    default: Console.WriteLine("unknown command; type help"); break;
-                }
+                if (line == "list") List();
+                else if (line == "help") Console.WriteLine(Help);
+                else Host.Run(line);
             }
-            catch (Exception e) when (e is ArgumentException || e is IndexOutOfRangeException || e is FormatException)
+            catch (ArgumentException e)
             {
                 Console.WriteLine("! " + e.Message);
             }
             Flush();
-        }
-
-        static float Number(string text) => float.Parse(text, CultureInfo.InvariantCulture);
-
-        static List<string> Split(string line)
-        {
-            List<string> words = new List<string>();
-            foreach (string part in line.Split('"').Select((text, i) => (text, i)).SelectMany(p => p.i % 2 == 1 ? new[] { p.text } : p.text.Split(' ', StringSplitOptions.RemoveEmptyEntries)))
-                words.Add(part);
-            return words;
         }
 
         static void List()

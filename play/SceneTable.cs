@@ -227,6 +227,7 @@ namespace Play
                 icon.GetComponent<RectTransform>().anchoredPosition = new Vector2(i * 100, 0);
             }
             Script<MovableIcon>(strip.gameObject, ("obj", strip), ("mask", mask));
+            Plain("Target").AddComponent<MoveTargetDemo>();
         }
 
         /// <summary> The recipe book: one page per dish, and one page that sells the ad-free game. </summary>

@@ -53,6 +53,20 @@ namespace Tests
             return Since();
         }
 
+        /// <summary> Plays typed commands, as in the start program. </summary>
+        protected static void Play(params string[] lines)
+        {
+            foreach (string line in lines) Host.Run(line);
+        }
+
+        /// <summary> Lets the carried dish be eaten, which ends in the recipe book. </summary>
+        protected static void EatAndGoBack()
+        {
+            Play("wait 3", "event peppa EndEat", "wait 3");
+            Assert.Equal("main", Scene);
+            Assert.Empty(GameObject.FindGameObjectsWithTag("DontDestroyFull"));
+        }
+
         /// <summary> Fires a clip's animation events on an object, in order. </summary>
         protected static void Fire(string target, params string[] events)
         {

@@ -1,5 +1,4 @@
 using System.Threading;
-using System.Threading.Tasks;
 using OBTAVEL;
 using Play;
 using UnityEngine;
@@ -45,7 +44,9 @@ namespace Tests
         public void DispatcherRunsWorkFromOtherThreadsOnTheMainThread()
         {
             int main = Thread.CurrentThread.ManagedThreadId, ranOn = 0;
-            Task.Run(() => UnityMainThreadDispatcher.Enqueue(() => ranOn = Thread.CurrentThread.ManagedThreadId)).Wait();
+            Thread other = new Thread(() => UnityMainThreadDispatcher.Enqueue(() => ranOn = Thread.CurrentThread.ManagedThreadId));
+            other.Start();
+            other.Join();
             Assert.Equal(0, ranOn);
             Host.Wait(0.1f);
             Assert.Equal(main, ranOn);

@@ -32,10 +32,15 @@ namespace UnityEngine
                 return new Bounds(transform.position + new Vector3(offset.x * s.x, offset.y * s.y), new Vector3(Size.x * s.x, Size.y * s.y, 0));
             }
         }
-        internal bool Overlaps(Collider2D other)
+        internal bool Overlaps(Collider2D other) => Overlaps(other, Vector3.zero);
+
+        /// <summary> Overlap anywhere along a step just made (swept back by it). </summary>
+        internal bool Overlaps(Collider2D other, Vector3 step)
         {
             Bounds a = bounds, b = other.bounds;
-            return a.min.x <= b.max.x && a.max.x >= b.min.x && a.min.y <= b.max.y && a.max.y >= b.min.y;
+            float minX = Math.Min(a.min.x, a.min.x - step.x), maxX = Math.Max(a.max.x, a.max.x - step.x);
+            float minY = Math.Min(a.min.y, a.min.y - step.y), maxY = Math.Max(a.max.y, a.max.y - step.y);
+            return minX <= b.max.x && maxX >= b.min.x && minY <= b.max.y && maxY >= b.min.y;
         }
     }
 
@@ -186,8 +191,8 @@ namespace UnityEngine
                 go.transform.position += step;
                 foreach (Collider2D c in own)
                     foreach (Collider2D o in all)
-                        if (o.gameObject != go && c.Overlaps(o)) now.Add(c.GetHashCode() < o.GetHashCode() ? (c, o) : (o, c));
-                if (all.Any(o => o.gameObject != go && !Dynamic(o) && !before.Contains(o) && own.Any(c => c.Overlaps(o))))
+                        if (o.gameObject != go && c.Overlaps(o, step)) now.Add(c.GetHashCode() < o.GetHashCode() ? (c, o) : (o, c));
+                if (all.Any(o => o.gameObject != go && !Dynamic(o) && !before.Contains(o) && own.Any(c => c.Overlaps(o, step))))
                 {
                     go.transform.position -= step;
                     body.velocity = Vector2.zero;

@@ -29,21 +29,10 @@ public static class SpriteSlicer2D
         }
     }
 
+    /// <summary> Whether the cut, as a segment, passes through the bounds. </summary>
     static bool Crosses(Bounds b, Vector3 from, Vector3 to)
     {
-        Vector3 dir = to - from;
-        if (dir.magnitude < 1e-4f) return false;
-        float near = 0, far = 1;
-        for (int axis = 0; axis < 2; axis++)
-        {
-            float o = axis == 0 ? from.x : from.y, d = axis == 0 ? dir.x : dir.y;
-            float min = axis == 0 ? b.min.x : b.min.y, max = axis == 0 ? b.max.x : b.max.y;
-            if (Mathf.Abs(d) < 1e-7f) { if (o < min || o > max) return false; continue; }
-            float t1 = (min - o) / d, t2 = (max - o) / d;
-            near = Mathf.Max(near, Mathf.Min(t1, t2));
-            far = Mathf.Min(far, Mathf.Max(t1, t2));
-            if (near > far) return false;
-        }
-        return true;
+        Vector3 cut = to - from;
+        return cut.magnitude >= 1e-4f && Physics2D.Slab(b, from, cut, 1, false, out float _);
     }
 }

@@ -75,6 +75,7 @@ public class Biscuit : MonoBehaviour {
         ActiveTap = true;
 
         Action = Stage.egs;
+        EnterCollider = 0;
 
         // Random.Range with ints excludes the upper bound, so n is 74 to 77.
         int n = UnityEngine.Random.Range(74, 78);

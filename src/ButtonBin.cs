@@ -25,8 +25,6 @@ public class ButtonBin : MonoBehaviour
                 if (source != null) { source.Play(); }
             });
             IsActive = false;
-            // Jam brings the dish back once the junk has left it.
-            Jam.Instance.IsOther = false;
         }
         else
         {

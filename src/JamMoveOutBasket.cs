@@ -65,6 +65,8 @@ public class JamMoveOutBasket : MonoBehaviour
 			{
 				// Resetting countObj to 0 after the last fruit lets the next round start.
 				Jam.Instance.countObj = 0;
+				// Jam brings the dish back once no junk is left on it.
+				Jam.Instance.IsOther = false;
 				CamProperties.CamSize.CamProperties(CamProperties.CamSize.CamPosX, CamProperties.CamSize.CamPosY, CamProperties.CamSize.CamOrthoSize, 1f, false);
 			}
 			Jam.Instance.allfruit++;

@@ -25,6 +25,9 @@ public class JamStove : MonoBehaviour
     void Awake()
     {
         Instance = this;
+        Action = Actions.Bank;
+        countSugar = 0;
+        countWater = 0;
         Bank = GameObject.FindWithTag("bank");
         // The jar starts at the spot FruitBank later returns it to, so emptying it brings it back
         // to the same place.

@@ -16,15 +16,21 @@ namespace Tests
             for (int round = 0; round < 8 && Scene == "Jam"; round++)
             {
                 Play("tap basket", "wait 4");
-                for (int i = 0; i < 40; i++)
-                {
-                    GameObject fruit = GameObject.FindGameObjectsWithTag("fruit")
-                        .FirstOrDefault(f => f.transform.parent.name == "Dish" && Physics.Pick(Camera.main.WorldToScreenPoint(f.transform.position)) == f);
-                    if (fruit == null) break;
-                    Play("tap " + At(fruit.transform.position), "wait 0.5");
-                }
+                TakeTheFruit();
                 if (Scene != "Jam") break;
                 Play("tap ведро", "wait 2.5", "move #other 3 -3.2", "wait 4");
+            }
+        }
+
+        /// <summary> Taps every fruit on the dish, one that can be touched at a time. </summary>
+        static void TakeTheFruit()
+        {
+            for (int i = 0; i < 40; i++)
+            {
+                GameObject fruit = GameObject.FindGameObjectsWithTag("fruit")
+                    .FirstOrDefault(f => f.transform.parent.name == "Dish" && Physics.Pick(Camera.main.WorldToScreenPoint(f.transform.position)) == f);
+                if (fruit == null) break;
+                Play("tap " + At(fruit.transform.position), "wait 0.5");
             }
         }
 
@@ -54,6 +60,19 @@ namespace Tests
             Play("tap ведро");
             Assert.Contains("[sound] hp-138", Since());
             Assert.Equal(global::Jam.Actions.DropFruit, global::Jam.Action);
+        }
+
+        [Fact]
+        public void DishComesBackAfterATipThatLeftNoJunk()
+        {
+            Open("Jam");
+            Play("tap basket", "wait 4");
+            foreach (GameObject junk in GameObject.FindGameObjectsWithTag("other")) Object.Destroy(junk);
+            TakeTheFruit();
+            Play("wait 3");
+            Assert.Equal(global::Jam.Actions.Basket, global::Jam.Action);
+            Play("tap basket", "wait 4");
+            Assert.True(global::Jam.Instance.DishFruit());
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine's 2D and 3D physics over collider bounds: raycasts, picking under the pointer,
-// and a plain 2D body step: gravity; a body that moves into a static or kinematic collider stops
-// there; OnCollisionEnter2D on both sides when a moving body starts to touch another collider.
+// and a plain 2D body step: gravity; a body that moves into a static or kinematic collider, or down
+// onto one it already overlaps from above, stops there; OnCollisionEnter2D on both sides when a
+// moving body starts to touch another collider.
 // Colliders are their bounds, so hollow shapes (bowls, jars) hold nothing: the host moves things in
 // and out of them, as the animations would.
 using System;
@@ -170,6 +171,9 @@ namespace UnityEngine
             return true;
         }
 
+        /// <summary>A body that already overlaps a collider from above and moves down rests on it.</summary>
+        static bool Above(Collider2D c, Collider2D o, Vector3 step) => step.y < 0 && c.bounds.center.y - step.y >= o.bounds.max.y;
+
         static bool Dynamic(Collider2D c)
         {
             Rigidbody2D body = c.GetComponent<Rigidbody2D>();
@@ -192,7 +196,7 @@ namespace UnityEngine
                 foreach (Collider2D c in own)
                     foreach (Collider2D o in all)
                         if (o.gameObject != go && c.Overlaps(o, step)) now.Add(c.GetHashCode() < o.GetHashCode() ? (c, o) : (o, c));
-                if (all.Any(o => o.gameObject != go && !Dynamic(o) && !before.Contains(o) && own.Any(c => c.Overlaps(o, step))))
+                if (all.Any(o => o.gameObject != go && !Dynamic(o) && own.Any(c => c.Overlaps(o, step) && (!before.Contains(o) || Above(c, o, step)))))
                 {
                     go.transform.position -= step;
                     body.velocity = Vector2.zero;

@@ -349,6 +349,7 @@ public class stoltort : MonoBehaviour
         activepena = false;
         activeing = true;
         ryka.Play("ryka4");
+        EatingController.torts = true;
 
         if (GameSettings.IsSoundsEnabled())
         {

@@ -25,7 +25,10 @@ namespace Tests
             Assert.False(GameObject.Find("1ш"));
             Play("drag \"посыпка 1\" kusok1", "drag \"посыпка 2\" kusok3", "drag \"посыпка 3\" kusok5", "wait 0.5", "click NextButton", "wait 3");
             Assert.Equal("Eating", Scene);
-            Assert.True(EatingController.ekler);
+            Assert.True(EatingController.torts);
+            Transform dish = GameObject.FindWithTag("DontDestroyFull").transform;
+            Assert.Equal((-0.65f, -0.437f, 0.2f), (dish.position.x, dish.position.y, dish.localScale.x));
+            Assert.False(GameObject.Find("2"));
             EatAndGoBack();
         }
     }

@@ -9,7 +9,7 @@ public class PauseController : MonoBehaviour {
     public GameObject blocker;
 
     public void OnEnable() {
-        // Starts hidden with no tween, so time scale and audio pause are left as they are.
+        // Starts hidden with no tween; time and sound run again if a pause was left open.
         ShowPannel(false, false);
         OBTAVEL.CanvasBlocker.OnClick += OnBlockerClick;
     }
@@ -44,9 +44,9 @@ public class PauseController : MonoBehaviour {
                     }
                 });
         } else  {
-            // This path never touches Time.timeScale or AudioListener.pause.
             pannel.localScale = pannel_shown? Vector3.one : Vector3.zero;
             pannel.gameObject.SetActive(pannel_shown);
+            qa();
         }
         blocker.SetActive(pannel_shown);
     }

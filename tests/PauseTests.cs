@@ -37,6 +37,20 @@ namespace Tests
         }
 
         [Fact]
+        public void BackKeyWhilePausedLeavesTheNextRecipeRunning()
+        {
+            SwitchTo(Scenes.Jam);
+            Host.Click("PauseButton");
+            Host.Wait(0.5f);
+            Host.Key(KeyCode.Escape);
+            Host.Wait(2);
+            Assert.Equal("main", Scene);
+            SwitchTo(Scenes.level4);
+            Assert.Equal(1, Time.timeScale);
+            Assert.False(AudioListener.pause);
+        }
+
+        [Fact]
         public void PauseButtonStaysAcrossScenesAndShowsOnlyInRecipes()
         {
             GameObject pause = Host.Find("Pause");

@@ -33,7 +33,8 @@ namespace Tests
             Host.Click("SiteButton");
             Host.Click("ExitButton");
             List<string> lines = Since().FindAll(l => !l.StartsWith("[sound]") && !l.StartsWith("[device]"));
-            Assert.Equal(new[] { "[anim] infomenu infomenu", "[anim] infomenu infonazad", "[app] OpenURL http://www.developer-site.example/", "[app] Quit" }, lines);
+            Assert.Equal(new[] { "[anim] infomenu infomenu", "[anim] infomenu infonazad", "[app] OpenURL http://www.developer-site.example/", "[app] Quit",
+                "[analytics] GA event CloseApplication / CloseApplication /  / 0", "[analytics] Unity CloseApplication {}" }, lines);
 
             Host.Click("PlayButton");
             Assert.Contains("[anim] play play", Since());

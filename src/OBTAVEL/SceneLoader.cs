@@ -73,12 +73,13 @@ namespace OBTAVEL
 #pragma warning disable
 
 		/// <summary>
-		/// Left empty on purpose: Unity calls it before the first scene loads, and that call forces
-		/// the static constructor to run at startup.
+		/// Unity calls it before the first scene loads, and that call forces the static constructor
+		/// to run at startup. It also joins OnApplicationQuit to the engine's quit event.
 		/// </summary>
 		[RuntimeInitializeOnLoadMethod(RuntimeInitializeLoadType.BeforeSceneLoad)]
 		private static void AwakeStatic()
 		{
+			Application.quitting += OnApplicationQuit;
 		}
 
 #pragma warning restore

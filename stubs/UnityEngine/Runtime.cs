@@ -97,6 +97,7 @@ namespace UnityEngine
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
         public static bool isMobilePlatform => platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer || platform == RuntimePlatform.WP8Player;
         public static bool quitRequested { get; private set; }
+        public static event Action quitting;
         public static void OpenURL(string url) => Engine.Log("[app] OpenURL " + url);
 
         public static void Quit()
@@ -104,6 +105,7 @@ namespace UnityEngine
             Engine.Log("[app] Quit");
             quitRequested = true;
             Engine.SendToAll("OnApplicationQuit");
+            quitting?.Invoke();
         }
     }
 

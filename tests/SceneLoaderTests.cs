@@ -73,6 +73,26 @@ namespace Tests
         }
 
         [Fact]
+        public void SplashGoesOnToTheFirstSceneWhenASwitchTakesLongerThanTheSplash()
+        {
+            Open("InitScene");
+            foreach (GameObject again in Engine.Objects().Where(o => o.name == "Pause").Skip(1)) UnityEngine.Object.Destroy(again);
+            float duration = OBTAVELSettings.settings.transition_duration;
+            OBTAVELSettings.settings.transition_duration = 3;
+            try
+            {
+                SceneLoader.LoadSplash();
+                Host.Wait(16);
+            }
+            finally
+            {
+                OBTAVELSettings.settings.transition_duration = duration;
+            }
+            Assert.Equal("MainMenu", Scene);
+            Assert.DoesNotContain(Since(), l => l.StartsWith("[error]"));
+        }
+
+        [Fact]
         public void SwitchRefusesNoneAndASecondTransitionAndWaitsForTheAd()
         {
             SwitchTo(Scenes.main);

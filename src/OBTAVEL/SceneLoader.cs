@@ -259,14 +259,16 @@ namespace OBTAVEL
 		{
 			// Подождем 1 кадр, чтобы остальные скрипты проинциализировались
 			yield return new WaitForEndOfFrame();
-			// splash_duration counts from the switch request. It must cover the whole fade and
-			// load, or the next SwitchToScene is rejected while in_transition is still true.
+			// splash_duration counts from the switch request; each switch waits until the one
+			// before it has finished, however long its fade and load take.
 			for (int step = 0; step < splash_scenes.Length; ++step)
 			{
+				while (IsLoadingLevel()) yield return null;
 				SwitchToScene(splash_scenes[step]);
 				yield return new WaitForSeconds(splash_duration);
 			}
 
+			while (IsLoadingLevel()) yield return null;
 			SwitchToScene(first_scene);
 		}
 

@@ -1,4 +1,5 @@
 using OBTAVEL;
+using OBTAVEL.Localization;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -25,7 +26,8 @@ public class gui : MonoBehaviour
             peppa.SetTrigger("idle");
             infomenu.Play("idleinfo");
             viewinfopanel = false;
-            vklsound = true;
+            vklsound = GameSettings.IsSoundsEnabled();
+            sounds.sprite = vklsound ? onsound : nosound;
 
             // Picks the flag from the device language. Unsupported languages fall back to English.
             if(Application.systemLanguage==SystemLanguage.Russian){
@@ -84,7 +86,7 @@ public class gui : MonoBehaviour
     }
 
     /// <summary>
-    /// This only swaps the icon. No sound setting is changed here.
+    /// Swaps the icon and switches the game's sounds with it, as the pause panel's Sounds toggle does.
     /// </summary>
     public void sound()
     {
@@ -98,34 +100,47 @@ public class gui : MonoBehaviour
             sounds.sprite = onsound;
             vklsound = true;
         }
+        GameSettings.EnableSounds(vklsound);
     }
 
     /// <summary>
-    /// Cycles russian → english → portugal → espan → franse → russian. If some other sprite is
-    /// shown, the sprite stays unchanged.
+    /// Cycles russian → english → portugal → espan → franse → russian, loading the shown flag's
+    /// language. If some other sprite is shown, the sprite and the language stay unchanged.
     /// </summary>
     public void lang()
     {
         if (languages.sprite == russian)
         {
             languages.sprite = english;
+            LoadLanguage(Languages.Language.English);
         }
         else if (languages.sprite == english)
         {
             languages.sprite = portugal;
+            LoadLanguage(Languages.Language.Portuguese);
         }
         else if (languages.sprite == portugal)
         {
             languages.sprite = espan;
+            LoadLanguage(Languages.Language.Spanish);
         }
         else if (languages.sprite == espan)
         {
             languages.sprite = franse;
+            LoadLanguage(Languages.Language.French);
         }
         else if (languages.sprite == franse)
         {
             languages.sprite = russian;
+            LoadLanguage(Languages.Language.Russian);
         }
+    }
+
+    /// <summary> Loads a language: the text, then the voices. </summary>
+    void LoadLanguage(Languages.Language language)
+    {
+        LocalizationManager.InitLanguageText(language);
+        LocalizationManager.InitLanguage(language);
     }
 
     public void exit()

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using OBTAVEL;
 using Play;
 using UnityEngine.UI;
@@ -21,13 +22,9 @@ namespace Tests
                 flags.Add(menu.languages.sprite.name);
             }
             Assert.Equal(new[] { "english", "portugal", "espan", "franse", "russian", "english" }, flags);
+            string[] voices = Since().Where(l => l.Contains("Loading MultiLanguage")).Select(l => l.Split('/')[2]).ToArray();
+            Assert.Equal(new[] { "Portuguese", "Spanish", "French", "Russian", "English" }, voices);
 
-            Host.Click("SoundButton");
-            Assert.Equal("nosound", menu.sounds.sprite.name);
-            Host.Click("SoundButton");
-            Assert.Equal("onsound", menu.sounds.sprite.name);
-
-            Since();
             Host.Click("InfoButton");
             Host.Click("InfoButton");
             Host.Click("SiteButton");
@@ -42,6 +39,31 @@ namespace Tests
             Assert.False(SceneLoader.IsLoadingLevel());
             Host.Wait(2);
             Assert.Equal("main", Scene);
+        }
+
+        [Fact]
+        public void SoundButtonSwitchesTheGameSoundsAsThePausePanelShows()
+        {
+            SwitchTo(Scenes.MainMenu);
+            Host.Click("SoundButton");
+            try
+            {
+                Assert.Equal("nosound", Host.Find("gui").GetComponent<gui>().sounds.sprite.name);
+                Since();
+                Assert.DoesNotContain(SwitchTo(Scenes.level4), l => l.StartsWith("[sound]"));
+                Host.Click("PauseButton");
+                Assert.True(Host.Find("Sounds").GetComponent<Toggle>().isOn);
+                Host.Click("blocker");
+                Host.Wait(0.5f);
+                SwitchTo(Scenes.MainMenu);
+                Assert.Equal("nosound", Host.Find("gui").GetComponent<gui>().sounds.sprite.name);
+            }
+            finally
+            {
+                Host.Click("SoundButton");
+            }
+            Assert.True(GameSettings.IsSoundsEnabled());
+            Assert.Equal("onsound", Host.Find("gui").GetComponent<gui>().sounds.sprite.name);
         }
     }
 }

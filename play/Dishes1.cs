@@ -103,7 +103,13 @@ namespace Play
         static void Ekler()
         {
             Art("peppa", "peppa");
-            foreach (string step in new[] { "water", "glass", "maslo", "mixer", "syringe", "tray", "oven", "cream", "glaze" }) Events(Art(step));
+            foreach (string step in new[] { "water", "glass", "mixer", "syringe", "tray", "oven", "cream", "glaze" }) Events(Art(step));
+            GameObject board = Events(Art("maslo"));
+            // The butter rests on a shelf over the pan, as in the biscuit bowl.
+            At(Art("масло", "bootter", null, typeof(PolygonCollider2D), typeof(Rigidbody2D)), 4, -1.9f);
+            At(Art("полка"), 4, -3);
+            At(Art("сковорода", "pan"), 4, -5);
+            Art("нож").AddComponent<lookat>();
             Events(Art("соль", "sol"));
             Events(Art("мука", "muka"));
             for (int i = 0; i < 3; i++)
@@ -126,7 +132,7 @@ namespace Play
             drag.Button.SetActive(false);
             decorations.SetActive(false);
             Script<EklerDecoration>(new GameObject("EklerDecoration"), ("decorations", decorations));
-            Script<Ekler>(new GameObject("Ekler"));
+            Script<Ekler>(new GameObject("Ekler"), ("ButterAnimator", Anim(board)));
             Back();
         }
 

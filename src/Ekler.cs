@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// The eclair scene, one step at a time. A step takes a tap on its object (by name or tag) while
-/// action holds the step's stage, and plays the object's clip; the clip's events (EventSoundController)
-/// move action on, which takes the next tap. Eggs go one at a time: each egg clip ends with EndEgs.
+/// The eclair scene, one step at a time: a tap on a step's object (by name or tag) while action
+/// holds the step's stage plays the object's clip, and the clip's events (EventSoundController) move
+/// action on. The butter is cut with the knife, as in the biscuit bowl, and its pieces fall into the pan.
 /// </summary>
 public class Ekler : MonoBehaviour
 {
@@ -12,34 +12,19 @@ public class Ekler : MonoBehaviour
     public static int action;
     /// <summary> Butter pieces that have reached the pan. </summary>
     public static int EnterCollider;
+    /// <summary> Cleared while an egg's clip plays; EndEgs sets it again, so eggs go one at a time. </summary>
     public static bool IsEgsEnabled;
 
-    /// <summary> Each step: first and last stage it is taken at, the object tapped, the clip played. </summary>
-    private static readonly (int from, int to, string target, string clip)[] steps =
-    {
-        (0, 0, "water", "water"),          // WaterEnd: 2
-        (2, 2, "glass", "glass"),          // Glass: 4, PanStart: 5, GlassEnd: 7
-        (7, 7, "maslo", "slicer"),         // SlicerEnd: 9
-        (9, 9, "sol", "salt"),             // SaltEnd: 11
-        (11, 20, "muka", "flour"),         // Flour: +1 each spoon, FlourEnd: 18 after the first
-        (21, 29, "egs", "egs"),            // Egs: EgsAction, EndEgs
-        (30, 30, "mixer", "mixprotein"),   // EndMixProtein: 31
-        (31, 31, "syringe", "syringe"),    // DoughEkler1-3, EndSuringe: 35
-        (35, 35, "tray", "oventray"),      // OvenTrayEnd: 38
-        (38, 38, "oven", "closedoor"),     // CloseDoor: 45
-        (45, 45, "cream", "pena"),         // Pena: 48, Pena1: 50, Pena2: 52
-        (52, 52, "glaze", "glaze"),        // EndGlaze: EklerDecoration.IsGlaze
-    };
+    public Animator ButterAnimator;
 
-    /// <summary> Set by a tap, cleared when an event moves action on, so a clip is not started twice. </summary>
-    private bool busy;
-    private int lastAction;
+    Vector3 pressmouse;
+    bool IsPressed = false;
+    bool IsSlicer = false;
 
     private void Start()
     {
         Instance = this;
         action = 0;
-        lastAction = 0;
         EnterCollider = 0;
         IsEgsEnabled = true;
         CamProperties.CamSize.CamStartProperties(Camera.main);
@@ -57,31 +42,131 @@ public class Ekler : MonoBehaviour
 
     private void Update()
     {
-        if (action != lastAction)
-        {
-            lastAction = action;
-            busy = false;
-        }
+        Slicer();
+        ColliderInPan();
     }
 
     private void Tap(Gesture gesture)
     {
         GameObject picked = gesture.pickedObject;
-        if (picked == null)
-            return;
-        foreach (var step in steps)
+        if (picked != null)
         {
-            bool egg = step.target == "egs";
-            if (action < step.from || action > step.to || (picked.name != step.target && picked.tag != step.target))
-                continue;
-            if (egg ? !IsEgsEnabled : busy)
-                return;
-            if (egg)
+            // Water, then the glass into the pan: WaterEnd sets 2; Glass, PanStart and GlassEnd
+            // set 4, 5 and 7.
+            if (picked.name == "water" && action == 0)
+            {
+                picked.GetComponent<Animator>().Play("water");
+            }
+            if (picked.name == "glass" && action == 2)
+            {
+                picked.GetComponent<Animator>().Play("glass");
+            }
+
+            // The knife comes out for the butter; the stage waits at 8 while it is cut and its
+            // pieces fall into the pan, until the butter clip's SlicerEnd sets 9.
+            if (picked.name == "maslo" && action == 7)
+            {
+                picked.GetComponent<Animator>().Play("botter");
+                lookat.IsKnife = true;
+                IsSlicer = true;
+                action = 8;
+            }
+
+            if (picked.tag == "sol" && action == 9)
+            {
+                picked.GetComponent<Animator>().Play("salt");
+            }
+
+            // Flour spoon by spoon: each Flour event adds one, and the flour is in at 21.
+            if (picked.tag == "muka" && action >= 11 && action <= 20)
+            {
+                picked.GetComponent<Animator>().Play("flour");
+            }
+
+            // Each egg adds 3 (EgsAction), from 21 to 30.
+            if (picked.tag == "egs" && action >= 21 && action < 30 && IsEgsEnabled)
+            {
                 IsEgsEnabled = false;
+                picked.GetComponent<Animator>().Play("egs");
+            }
+
+            if (picked.name == "mixer" && action == 30)
+            {
+                picked.GetComponent<Animator>().Play("mixprotein");
+            }
+            if (picked.name == "syringe" && action == 31)
+            {
+                picked.GetComponent<Animator>().Play("syringe");
+            }
+            if (picked.name == "tray" && action == 35)
+            {
+                picked.GetComponent<Animator>().Play("oventray");
+            }
+            if (picked.name == "oven" && action == 38)
+            {
+                picked.GetComponent<Animator>().Play("closedoor");
+            }
+            if (picked.name == "cream" && action == 45)
+            {
+                picked.GetComponent<Animator>().Play("pena");
+            }
+            if (picked.name == "glaze" && action == 52)
+            {
+                picked.GetComponent<Animator>().Play("glaze");
+            }
+        }
+    }
+
+    /// <summary>
+    /// While the knife is out, a press marks where a cut starts and the release cuts every sprite
+    /// along the line to the pointer. Six pieces end the cutting: each then counts itself once in
+    /// the pan (ColliderEnterPan).
+    /// </summary>
+    void Slicer()
+    {
+        if (IsSlicer == true)
+        {
+            Vector3 v_mouse = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            if (Input.GetMouseButton(0))
+            {
+                if (IsPressed == false)
+                {
+                    pressmouse = v_mouse;
+                }
+                IsPressed = true;
+            }
             else
-                busy = true;
-            picked.GetComponent<Animator>().Play(step.clip);
-            return;
+            {
+                if (IsPressed)
+                {
+                    SpriteSlicer2D.SliceAllSprites(pressmouse, v_mouse);
+                    AudioController.PlaySound("knife");
+                }
+                IsPressed = false;
+            }
+            if (GameObject.FindGameObjectsWithTag("bootter").Length >= 6)
+            {
+                lookat.IsKnife = false;
+                IsSlicer = false;
+                foreach (GameObject piece in GameObject.FindGameObjectsWithTag("bootter"))
+                {
+                    piece.AddComponent<ColliderEnterPan>();
+                    piece.tag = "butterCol";
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// At three pieces in the pan the butter clip plays, whose SlicerEnd moves on; setting -100
+    /// keeps the count from reaching 3 again.
+    /// </summary>
+    void ColliderInPan()
+    {
+        if (EnterCollider >= 3)
+        {
+            EnterCollider = -100;
+            ButterAnimator.Play("slicer");
         }
     }
 

@@ -13,8 +13,14 @@ namespace Tests
         public void EclairsAreMadeStepByStepDecoratedAndCarriedToTheEatingScene()
         {
             Open("Ekler");
-            Play("tap water", "event water WaterEnd", "tap glass", "event glass Glass", "event glass PanStart", "event glass GlassEnd",
-                "tap maslo", "event maslo SlicerEnd", "tap соль", "event соль SaltEnd");
+            Play("tap water", "event water WaterEnd", "tap glass", "event glass Glass", "event glass PanStart", "event glass GlassEnd");
+            Since();
+            Play("tap maslo", "wait 2", "drag 4,-1 4,-2.8", "drag 4.25,-1 4.25,-2.8", "drag 3.75,-1 3.75,-2.8", "drag 4.1,-1 4.1,-2.8");
+            Assert.False(lookat.IsKnife);
+            Play("tap соль", "move #butterCol 4 -5", "event maslo SlicerEnd", "tap соль", "event соль SaltEnd");
+            List<string> butter = Since();
+            Assert.Equal(new[] { "[anim] maslo botter", "[anim] maslo slicer", "[anim] соль salt" }, butter.FindAll(l => l.StartsWith("[anim]")));
+            Assert.Contains("[sound] hp-68", butter);
             Assert.Equal(11, global::Ekler.action);
             for (int spoon = 0; spoon < 4; spoon++) Play("tap мука", "event мука Flour", "event мука FlourEnd");
             Assert.Equal(21, global::Ekler.action);
@@ -39,7 +45,7 @@ namespace Tests
         {
             Open("Ekler");
             Since();
-            Play("tap glass", "tap water", "tap water");
+            Play("tap glass", "tap maslo", "tap water");
             Assert.Equal(new[] { "[anim] water water" }, Since().FindAll(l => l.StartsWith("[anim]")));
             global::Ekler.action = 21;
             Play("wait 0.1", "tap яйцо", "tap \"яйцо (1)\"", "event яйцо Egs");

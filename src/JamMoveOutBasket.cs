@@ -36,9 +36,9 @@ public class JamMoveOutBasket : MonoBehaviour
 				Jam.Instance.Tarakan.SetActive(value: true);
 				Jam.Instance.IsTarakanKill = true;
 			}
-			DOVirtual.DelayedCall(0.1f, delegate
+			DOVirtual.DelayedCall(0.4f, delegate
 			{
-				// Delayed so the fruit has left the dish before the check runs.
+				// Delayed past the 0.3 s flight so the fruit has left the dish before the check runs.
 				if (!Jam.Instance.DishFruit() && Jam.Instance.DishOver())
 				{
 					AudioController.ReleaseStreams();

@@ -63,13 +63,22 @@ namespace Tests
         }
 
         [Fact]
-        public void DishComesBackAfterATipThatLeftNoJunk()
+        public void JunkLeftOnTheDishIsHintedAndADishLeftCleanComesBack()
         {
             Open("Jam");
+            Play("tap basket", "wait 4");
+            Assert.NotEmpty(GameObject.FindGameObjectsWithTag("other"));
+            Since();
+            TakeTheFruit();
+            Assert.Contains("[sound] hp-139", Since());
+            foreach (GameObject junk in GameObject.FindGameObjectsWithTag("other")) Object.Destroy(junk);
+            Play("wait 3");
+            Assert.Equal(global::Jam.Actions.Basket, global::Jam.Action);
             Play("tap basket", "wait 4");
             foreach (GameObject junk in GameObject.FindGameObjectsWithTag("other")) Object.Destroy(junk);
             TakeTheFruit();
             Play("wait 3");
+            Assert.DoesNotContain("[sound] hp-139", Since());
             Assert.Equal(global::Jam.Actions.Basket, global::Jam.Action);
             Play("tap basket", "wait 4");
             Assert.True(global::Jam.Instance.DishFruit());

@@ -337,11 +337,12 @@ public class Biscuit : MonoBehaviour {
             }
         
             // Last step: the bowl moves and scales over 2 seconds, and the oven scene loads only
-            // when the scale tween finishes.
+            // when the scale tween finishes; taps stay closed from here on.
             if (gesture.pickedObject.tag =="miska")
                 {
                     if (Action == Stage.miskaend)
                     {
+                        ActiveTap = false;
                         Miska.enabled = false;
                         Icebox.enabled = false;
                         MiskaGameObject.transform.DOLocalMove(new Vector3(0.373f, 2.19f), 2);

@@ -22,9 +22,10 @@ public class BiscuitDecoration : MonoBehaviour {
 
     void Tap(Gesture gesture)
     {
-        // A repeated tap replays the animation and queues another scene switch.
+        // The first tap dusts the biscuit; later taps are no longer taken, so only one switch is queued.
         if(gesture.pickedObject== pudra)
         {
+            EasyTouch.On_TouchStart -= Tap;
             pudra.GetComponent<Animator>().Play("pudra");
             // Waits 7 s for the dusting animation. The object tagged "DontDestroyFull" is kept
             // across the load, and the flag tells the eating scene which dish it is.

@@ -164,6 +164,8 @@ public class BiscuitOven : MonoBehaviour {
                         {
                             AudioController.PlaySound("timer");
 
+                            // The buttons stay closed while the oven counts down.
+                            Biscuit.ActiveTap = false;
                             TimerEnd();
                             minute.GetComponent<TextMesh>().color = new Color32(255, 0, 0, 255);
                             secund.GetComponent<TextMesh>().color = new Color32(255, 0, 0, 255);
@@ -261,7 +263,7 @@ public class BiscuitOven : MonoBehaviour {
         }
     }
     /// <summary>
-    /// Each 0.5 s step lowers the time by 5 and sets the tap gate true again. At zero it opens the
+    /// Each 0.5 s step lowers the time by 5. At zero it sets the tap gate true again, opens the
     /// oven, swaps the biscuit sprites and switches scene 3 s later.
     /// </summary>
     void TimerEnd()
@@ -271,13 +273,13 @@ public class BiscuitOven : MonoBehaviour {
             DOVirtual.DelayedCall(0.5f, () =>
             {
                 Timers(-5);
-                Biscuit.ActiveTap = true;
                 TimerEnd();
             }
             );
         }
         if (resultTime == 0)
         {
+            Biscuit.ActiveTap = true;
             GameObject.Find("плита").GetComponent<Animator>().Play("openoven");
             bisc3.SetActive(true);
             bisc1.SetActive(false);

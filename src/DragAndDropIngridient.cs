@@ -57,9 +57,9 @@ public class DragAndDropIngridient : MonoBehaviour
             draggedObject.transform.position = inputPosition + touchOffset;
         else
         {           
-            // Origin and direction are both the touch point; the ray is 0.5 long, so it hits what
-            // lies at the touch point and the hits are not sorted by sprite order.
-            RaycastHit2D[] touches = Physics2D.RaycastAll(inputPosition, inputPosition, 0.5f);
+            // A zero direction tests the touch point alone, so it hits what lies at the touch point;
+            // the hits are not sorted by sprite order.
+            RaycastHit2D[] touches = Physics2D.RaycastAll(inputPosition, Vector2.zero, 0.5f);
 
             if (touches.Length > 0)
             {

@@ -89,7 +89,7 @@ public class DragIngridientInEkler : MonoBehaviour{
 		
 			// Objects with a PolygonCollider2D are skipped below so they cannot be picked up, and
 			// only the first hit is considered.
-			RaycastHit2D[] touches = Physics2D.RaycastAll(inputPosition, inputPosition, 0.5f);
+			RaycastHit2D[] touches = Physics2D.RaycastAll(inputPosition, Vector2.zero, 0.5f);
 
 			if (touches.Length > 0)
 			{

@@ -77,8 +77,9 @@ public class Drawline : MonoBehaviour
                         if (hit.collider.gameObject.name == "блин2")
                         {
                             isMousePressed = true;
-                            // A new press on the pancake clears only the rendered line; pointsList
-                            // keeps the old points, so the next vertex count includes them.
+                            // A new press on the pancake starts a new line: the rendered one and its
+                            // points are cleared.
+                            pointsList.Clear();
                             line.SetVertexCount(0);
                             line.SetColors(colorsirop, colorsirop);
                         }

@@ -37,7 +37,7 @@ public class EatingController : MonoBehaviour
             DontDest = GameObject.FindWithTag("DontDestroy");
             // Renamed so later name lookups can find it.
             DontDest.name = "DontDest";
-            Instans = Instantiate(DontDest, new Vector2(-0.2f, 0.25f), new Quaternion(0, 0, 0, 0)) as GameObject;
+            Instans = Instantiate(DontDest, new Vector2(-0.2f, 0.25f), Quaternion.identity) as GameObject;
             Instans.transform.parent = tortInTarelka.transform;
             DontDest.SetActive(false);
             Instans.transform.localPosition = new Vector3(0f, 0f, 0f);
@@ -260,8 +260,8 @@ public class EatingController : MonoBehaviour
         }
         else if (iceCream == true)
         {
+            // Turned once, below, where the ice cream's eating is chosen.
             DontDest.transform.localScale = new Vector3(1.678662f, 1.703782f, 0.4549635f);
-            DontDest.transform.Rotate(new Vector3(0, 0, 200));
             DontDest.transform.position = new Vector3(-0.83f, 1.15f);
         }
 
@@ -282,7 +282,7 @@ public class EatingController : MonoBehaviour
         else
         {
        
-            DontDest.transform.localRotation = new Quaternion(0, 0, 0,0);
+            DontDest.transform.localRotation = Quaternion.identity;
             DontDest.transform.localPosition = new Vector3(0f,0f);
 
             DontDest.SetActive(true);

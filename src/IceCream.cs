@@ -314,7 +314,8 @@ public class IceCream : MonoBehaviour
 				Debug.Log ("IsIceBox");
 				if(IsIceBox)
 				{
-                    
+                    // Taps stay closed until the timer is shown (ShrinkThirdGlass).
+                    ActiveTap = false;
                     // glass[5], [4] and [3] are the moulds that go into the freezer. All three
                     // tweens last 1 s, and ShrinkThirdGlass continues the sequence.
                     glass[5].transform.DOLocalMoveY(1.596f, 1).OnComplete(ShrinkFirstGlass);
@@ -357,6 +358,8 @@ public class IceCream : MonoBehaviour
 				AudioController.ReleaseStreams();
 				AudioController.PlaySound("timer");
 				AudioController.PlaySound("hp-49");
+				// Taps stay closed while the timer counts down; TimerEnd opens them at 0:00.
+				ActiveTap = false;
 				TimerEnd();
 				TimerIce.transform.DOLocalMove(new Vector3(0.01099968f,0.592f),2);
 				TimerIce.transform.DOScale (new Vector3 (0.07959769f, 0.07478251f), 2).OnComplete(ResetIceBoxAnimator);
@@ -388,6 +391,8 @@ public class IceCream : MonoBehaviour
             if (gesture.pickedObject.tag == "ice" && Actions == Action.icecream)
             {
 				Debug.Log ("sss");
+				// One lolly tap carries them all off; later taps are not taken.
+				ActiveTap = false;
 				// Tells the eating scene to show ice lollies. The DontDestroyFull object survives
 				// the Single-mode load below.
 				EatingController.iceCream = true;
@@ -531,6 +536,7 @@ public class IceCream : MonoBehaviour
 			AudioController.ReleaseStreams();
 			AudioController.PlaySound("hp-123");
             Actions = Action.icecreambox;
+            ActiveTap = true;
 		}
 
 	}
@@ -614,6 +620,7 @@ public class IceCream : MonoBehaviour
                     // Taps on the timer buttons are accepted from here on, when the timer starts
                     // sliding in.
                     Actions = Action.timers;
+                    ActiveTap = true;
                 }).OnComplete(delegate ()
                 {
                     AudioController.ReleaseStreams();

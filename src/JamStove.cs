@@ -194,11 +194,11 @@ public class JamStove : MonoBehaviour
         if (gesture.pickedObject && gesture.pickedObject.tag == "bubble")
         {
             InstBubble = gesture.pickedObject;
-            // InstBubble is a field and is overwritten by the next tap, so the delayed Destroy
-            // removes whichever bubble was tapped last when it runs, not necessarily this one.
+            // InstBubble is overwritten by the next tap, so the delayed Destroy keeps this bubble.
+            GameObject bubble = InstBubble;
             gesture.pickedObject.transform.DOScale(0, 0.2f).OnComplete(() =>
             {
-                DOVirtual.DelayedCall(1, () => { Destroy(InstBubble); });
+                DOVirtual.DelayedCall(1, () => { Destroy(bubble); });
             });
             InstBubble.gameObject.transform.FindChild("Particle System").gameObject.SetActive(true);
         }
@@ -333,7 +333,7 @@ public class JamStove : MonoBehaviour
             Bank.transform.DORotate(new Vector3(0, 0, 0), 1).OnComplete(() =>
             {
                 Debug.Log("Ssss");
-                Bank.transform.DOMove(new Vector3(0.665f, -0.085f),2).OnComplete(() =>
+                Bank.transform.DOMove(new Vector3(0.665f, -0.085f, -1),2).OnComplete(() =>
                 {
                     
                     Action = Actions.Valve;

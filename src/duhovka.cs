@@ -61,6 +61,7 @@ public class duhovka : MonoBehaviour
             texttime.GetComponent<MeshRenderer>().sortingOrder = 30;
         foreach (GameObject k in kp)
             k.SetActive(false);
+        activrandomanimate = false;
         // zapolnimform was set true just above, so this intro block runs exactly once per scene
         // start.
         if (zapolnimform == true)
@@ -72,15 +73,13 @@ public class duhovka : MonoBehaviour
                 StartCoroutine(WaitSound());
             }
             else {
-                // This assignment has no effect because activrandomanimate is set to false right
-                // after the block.
+                // With no voice to wait for, the random idle animations start at once.
                 activrandomanimate = true;
             }
             // Must be cleared before WaitSound passes its first yield, or every later WaitSound
             // call would take the intro branch and wait for the length of hp-44.
             zapolnimform = false;
         }
-        activrandomanimate = false;
         nmanim = new string[4] { "peppa_interested", "peppa_interested_kake", "peppa_help_pankake", "joy_peppa_spoon" };
     }
     private void FixedUpdate()
@@ -153,8 +152,8 @@ public class duhovka : MonoBehaviour
                 GameObject.Find("New Text (2)").GetComponent<TextMesh>().color = col;
             }
         }
-        // gotovkeks stays true after the countdown, so this block and a new Wait coroutine run on
-        // every frame until the scene switches.
+        // gotovkeks stays true after the countdown until the first Wait started here clears it
+        // (0.1 s later); only that Wait opens the door and switches the scene.
         if (gotovkeks == true)
         {
             foreach (GameObject k in kp){
@@ -353,7 +352,6 @@ public class duhovka : MonoBehaviour
         else if(deystvie==2)
         {
             yield return new WaitForSeconds(timeanim);
-            razrnashatie = true;
             dverduhovka.Play("dverzakryt");
             yield return new WaitForSeconds(2);
             indi.Play("sizeindicator");
@@ -370,9 +368,11 @@ public class duhovka : MonoBehaviour
                 StartCoroutine(WaitSound());
             }
             deystvie++;
+            razrnashatie = true;
         }
         else if(gotovkeks==true)
         {
+            gotovkeks = false;
             yield return new WaitForSeconds(2);
             dverduhovka.Play("dver");
             foreach (ParticleSystem fi in fire)

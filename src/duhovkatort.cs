@@ -99,8 +99,8 @@ public class duhovkatort : MonoBehaviour
         }
 
         Debug.Log(deystvie);
-        // As in the cupcake scene, this restarts Wait on every frame after the countdown until the
-        // scene changes.
+        // As in the cupcake scene, Wait is started on every frame after the countdown until the
+        // first of them clears gotovkeks; only that one opens the door and switches the scene.
         if (gotovkeks == true)
         {
             indi.Play("sizeindicatorobr1");
@@ -245,6 +245,7 @@ public class duhovkatort : MonoBehaviour
         }
         else if (gotovkeks == true)
         {
+            gotovkeks = false;
             yield return new WaitForSeconds(2);
             dverduhovka.Play("dver");
             // The finished cake is revealed as the door opens, 2 s before switching to the table

@@ -95,7 +95,7 @@ public class stolegs : MonoBehaviour
         {
             active = false;
             ket.transform.position = startpos;
-            ket.transform.rotation = new Quaternion(0, 0, 0, 0);
+            ket.transform.rotation = Quaternion.identity;
             if (actketch == true)
             {
                 AudioController.PlaySound("hp-71");
@@ -110,7 +110,7 @@ public class stolegs : MonoBehaviour
         if (Input.GetMouseButtonUp(0))
         {
             ket.transform.position = startpos;
-            ket.transform.rotation = new Quaternion(0, 0, 0, 0);
+            ket.transform.rotation = Quaternion.identity;
         }
         
        
@@ -121,7 +121,7 @@ public class stolegs : MonoBehaviour
     {
         active = false;
         ket.transform.position = startpos;
-        ket.transform.rotation = new Quaternion(0, 0, 0, 0);
+        ket.transform.rotation = Quaternion.identity;
         if (actketch == true)
         {
             AudioController.PlaySound("hp-71");

@@ -136,7 +136,7 @@ public class stolkeks : MonoBehaviour
         else
         {
             zagl = true;
-            RaycastHit2D[] touches = Physics2D.RaycastAll(inputPosition, inputPosition, 0.5f);
+            RaycastHit2D[] touches = Physics2D.RaycastAll(inputPosition, Vector2.zero, 0.5f);
 
             if (touches.Length > 0)
             {

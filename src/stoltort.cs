@@ -127,7 +127,7 @@ public class stoltort : MonoBehaviour
                 ray = Camera.main.ScreenPointToRay(Input.mousePosition);
                 if (Physics.Raycast(ray, out hit))
                 {
-                    if (hit.collider.gameObject.name == "1ш" && whiteKream == true)
+                    if (hit.collider.gameObject.name == "1ш" && whiteKream == true && Input.GetMouseButtonDown(0))
                     {
                         if (GameSettings.IsSoundsEnabled())
                         {
@@ -140,15 +140,16 @@ public class stoltort : MonoBehaviour
                         activkrem = true;
 
                     }
-                    // Rose mode can only begin while cream is active. Because whiteKream flips
-                    // here, the next check fires on the same touch. whiteKream is never set back,
+                    // A nozzle is chosen when it is pressed, not again while it is held. Rose mode
+                    // can only begin while cream is active. Because whiteKream flips here, the
+                    // next check fires on the same touch. whiteKream is never set back,
                     // so cream cannot be reselected.
                     if (hit.collider.gameObject.name == "ш" && activkrem == true)
                     {
 
                         whiteKream = false;
                     }
-                    if (hit.collider.gameObject.name == "ш" && whiteKream == false)
+                    if (hit.collider.gameObject.name == "ш" && whiteKream == false && Input.GetMouseButtonDown(0))
                     {
                         if (GameSettings.IsSoundsEnabled())
                         {

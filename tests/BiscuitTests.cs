@@ -30,8 +30,9 @@ namespace Tests
                 "tap холодильник", "event холодильник ActiveTap", "tap миска", "event миска IceBoxCloseDoor", "event миска ActiveTap");
             Assert.Equal(global::Biscuit.Stage.timer, global::Biscuit.Instance.Action);
             Play("tap plus", "tap plus", "tap plus", "tap plus", "tap plus", "tap enter", "wait 3",
-                "tap холодильник", "event холодильник ActiveTap", "tap миска", "wait 4");
+                "tap холодильник", "event холодильник ActiveTap", "tap миска", "tap миска", "wait 4");
             Assert.Equal("BiscuitOven", Scene);
+            Assert.DoesNotContain(Since(), l => l.StartsWith("[error]"));
         }
 
         [Fact]
@@ -63,7 +64,9 @@ namespace Tests
                 "tap миска", "event миска ActiveTap", "tap формы", "event формы ActiveTap", "event доска_0 Forms", "tap biscuit", "event доска_0 bisc1",
                 "tap противень", "event oven1 EndOven", "event oven1 ActiveTap", "tap противень1", "event oven2 EndOven");
             Assert.Equal(global::BiscuitOven.Action.timer, global::BiscuitOven.Instance.Actions);
-            Play("event oven2 ActiveTap", "tap plus", "tap plus", "tap plus", "tap plus", "tap plus", "tap plus", "tap plus", "tap enter", "wait 8");
+            Play("event oven2 ActiveTap", "tap plus", "tap plus", "tap plus", "tap plus", "tap plus", "tap plus", "tap plus", "tap enter", "tap minus");
+            Assert.Equal(30, global::BiscuitOven.Instance.resultTime);
+            Play("wait 8");
             Assert.Equal("BiscuitDecoration", Scene);
             Assert.Contains("[sound] hp-106", Since());
         }
@@ -72,8 +75,9 @@ namespace Tests
         public void DustedBiscuitIsCarriedToTheEatingScene()
         {
             Open("BiscuitDecoration");
-            Play("tap pudra", "wait 9");
+            Play("tap pudra", "wait 3", "tap pudra", "wait 9");
             Assert.Equal("Eating", Scene);
+            Assert.Single(Since(), "[scene] Eating");
             Assert.True(EatingController.biscuit);
             Assert.Equal("DontDest(Clone)", EatingController.Instance.Instans.name);
             Assert.Equal("tortInTarelka", EatingController.Instance.Instans.transform.parent.name);

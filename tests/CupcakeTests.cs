@@ -33,7 +33,8 @@ namespace Tests
         public void OvenTimerTakesOnlyForty()
         {
             Open("level2");
-            Play("tap миска", "wait 1", "tap протвень", "wait 3");
+            Play("tap миска", "wait 1", "tap протвень", "wait 0.5", "tap протвень", "wait 3");
+            Assert.Equal(3, duhovka.deystvie);
             Since();
             Play("tap start");
             Assert.Contains("[sound] hp-47", Since());
@@ -42,9 +43,10 @@ namespace Tests
             Assert.Equal(40, oven.thour);
             Assert.True(oven.GreenBtnGameObjects.GetComponent<SpriteRenderer>().enabled);
             Play("tap start", "wait 1");
-            Assert.True(oven.gotovkeks);
+            Assert.True(oven.kp[0].activeSelf);
             Play("wait 5");
             Assert.Equal("stolkeks", Scene);
+            Assert.DoesNotContain(Since(), l => l.StartsWith("[error]"));
         }
     }
 }

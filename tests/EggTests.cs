@@ -13,6 +13,7 @@ namespace Tests
             Open("level4");
             Play("drag л \"яйцо 1\" 0.3");
             Assert.True(Host.Find("btn").activeSelf);
+            Assert.Equal(1, Host.Find("stolegs").GetComponent<stolegs>().ket.transform.rotation.w);
             Play("hold \"яйцо 1\" 2", "wait 2");
             Assert.Equal("Eating", Scene);
             Assert.True(EatingController.egs);

@@ -16,7 +16,9 @@ namespace Tests
             Assert.Equal((Color)new Color32(255, 215, 0, 255), (Color)Drawline.colorsirop);
             Assert.True(stolblin.activesirop);
             Play("hold блин2 1", "drag блин2 0.2,-1.2 0.5");
-            Assert.Equal(26, Host.Find("Drawline").GetComponent<LineRenderer>().positions.Length);
+            Vector3[] line = Host.Find("Drawline").GetComponent<LineRenderer>().positions;
+            Assert.Equal(26, line.Length);
+            Assert.Equal(-1, line[0].y, 3);
             Assert.False(Drawline.ar);
             LineParticle syrup = Host.Find("блин2").GetComponentInChildren<LineParticle>();
             Assert.NotEmpty(syrup.pointVector3);

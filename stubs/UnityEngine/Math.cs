@@ -68,7 +68,7 @@ namespace UnityEngine
             return new Quaternion(axis.x * s, axis.y * s, axis.z * s, (float)Math.Cos(half));
         }
 
-        /// <summary>A quaternion of all zeros (as the game writes new Quaternion(0,0,0,0)) acts as identity.</summary>
+        /// <summary>A quaternion of all zeros acts as identity.</summary>
         Quaternion Normal()
         {
             float m = (float)Math.Sqrt(x * x + y * y + z * z + w * w);

@@ -691,7 +691,7 @@ public class EventSoundController : MonoBehaviour {
             if (JamStove.countSugar == 1)
             {
                 JamStove.Instance.SugarSpoon.Play("idle");
-                JamStove.Instance.SugarSpoon.Play("sugarinBowl");
+                JamStove.Instance.SugarSpoon.Play("sugarinBowl", -1, 0f);
             AudioController.PlaySound("hp-149");
             }
             else

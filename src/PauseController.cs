@@ -30,12 +30,12 @@ public class PauseController : MonoBehaviour {
             if (pannel_shown) {
                 pannel.gameObject.SetActive (true);
                 // Time and sound freeze at once when opening, but resume only after the closing
-                // tween completes.
+                // tween completes; the tween itself ignores the time scale.
                 Time.timeScale = 0;
                 AudioListener.pause = true;
             }
             // Shown scale is 2 when tweened but 1 when set directly.
-            pannel.DOScale (pannel_shown? 2 : 0, anim_duration).SetEase (easing)
+            pannel.DOScale (pannel_shown? 2 : 0, anim_duration).SetEase (easing).SetUpdate (true)
                 .OnComplete (() => {
                     if (!pannel_shown) {
                         Time.timeScale = 1;

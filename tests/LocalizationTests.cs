@@ -66,6 +66,31 @@ namespace Tests
         }
 
         [Fact]
+        public void TableTextIsOneFileWithAColumnPerLanguage()
+        {
+            LocalizationText english = LocalizationManager.localization_text;
+            string path = OBTAVELSettings.settings.locale_text_path;
+            string file = System.IO.Path.Combine(System.AppContext.BaseDirectory, "Resources", "Localization", "table.csv");
+            System.IO.File.WriteAllText(file, "Keys,English,Russian\nplay_btn,Play,Играть\n");
+            OBTAVELSettings.settings.locale_text_format = TextFormat.Obsolete;
+            OBTAVELSettings.settings.locale_text_path = "Localization/table";
+            try
+            {
+                LocalizationManager.InitLanguageText(Languages.Language.Russian);
+                Assert.Equal(Languages.Language.Russian, LocalizationManager.loaded_text_lang);
+                Assert.Equal("Играть", LocalizationManager.GetString("play_btn"));
+            }
+            finally
+            {
+                System.IO.File.Delete(file);
+                OBTAVELSettings.settings.locale_text_format = TextFormat.json;
+                OBTAVELSettings.settings.locale_text_path = path;
+                LocalizationManager.localization_text = english;
+                LocalizationManager.loaded_text_lang = Languages.Language.English;
+            }
+        }
+
+        [Fact]
         public void ClipsAreFoundIgnoringCaseInTheLanguageThenInTheSharedSet()
         {
             Assert.Equal("hp-4", LanguageAudio.GetSoundByName("HP-4", true).name);

@@ -16,6 +16,8 @@ namespace Tests
             List<bool> locks = new List<bool>();
             CanvasBlocker.Callback locked = l => locks.Add(l);
             CanvasBlocker.OnCanvasLocked += locked;
+            // The panel's own tween runs while time is stopped, whatever the tweens' default.
+            DG.Tweening.DOTween.defaultTimeScaleIndependent = false;
             try
             {
                 Host.Click("PauseButton");
@@ -29,6 +31,7 @@ namespace Tests
             finally
             {
                 CanvasBlocker.OnCanvasLocked -= locked;
+                DG.Tweening.DOTween.defaultTimeScaleIndependent = true;
             }
             Assert.Equal(1, Time.timeScale);
             Assert.False(AudioListener.pause);

@@ -81,13 +81,12 @@ namespace CamProperties{
             // through timeScale.
             DOVirtual.DelayedCall(DelayCall, () => { 
                 if(restart == true){
-                    // The one-second return tweens and the tweens below target the same axes at
-                    // once, so the two overlap rather than running in sequence.
+                    // The one-second return tweens run first; the tweens below wait for them.
                     Camera.main.transform.DOMoveX(CamPosX, 1f, false);
                     Camera.main.transform.DOMoveY(CamPosY, 1f, false);
                 }
-                Camera.main.transform.DOMoveX(PosXCam, TimeTween, false);
-                Camera.main.transform.DOMoveY(PosYCam, TimeTween ,false);
+                Camera.main.transform.DOMoveX(PosXCam, TimeTween, false).SetDelay(restart ? 1f : 0f);
+                Camera.main.transform.DOMoveY(PosYCam, TimeTween ,false).SetDelay(restart ? 1f : 0f);
             },true);
         }
 
@@ -107,9 +106,9 @@ namespace CamProperties{
                     Camera.main.transform.DOMoveX(CamPosX, 1f, false);
                     Camera.main.transform.DOMoveY(CamPosY, 1f, false);
                 }
-                Camera.main.DOOrthoSize(OrthoSizeCam, TimeTween);
-                Camera.main.transform.DOMoveX(PosXCam, TimeTween, false);
-                Camera.main.transform.DOMoveY(PosYCam, TimeTween ,false);
+                Camera.main.DOOrthoSize(OrthoSizeCam, TimeTween).SetDelay(restart ? 1f : 0f);
+                Camera.main.transform.DOMoveX(PosXCam, TimeTween, false).SetDelay(restart ? 1f : 0f);
+                Camera.main.transform.DOMoveY(PosYCam, TimeTween ,false).SetDelay(restart ? 1f : 0f);
             },true);
         }
     }

@@ -104,8 +104,6 @@ namespace OBTAVEL
 
         public static void InitLanguageText(Languages.Language lang)
         {
-            if (OBTAVELSettings.settings.locale_text_format == TextFormat.Obsolete) return;
-
             // This language is already loaded, so nothing is reloaded or downloaded.
             if (loaded_text_lang == lang)
             {

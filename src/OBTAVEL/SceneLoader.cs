@@ -499,8 +499,8 @@ namespace OBTAVEL
 				SceneManager.LoadScene(level, load_mode);
 
 			// SceneManager.LoadScene finishes on a later frame, so the callback waits until the
-			// target scene is active.
-			while (!IsSceneActive(level))
+			// target scene is active, or, added to the others, loaded.
+			while (!(load_mode == LoadSceneMode.Additive ? IsSceneLoaded(level) : IsSceneActive(level)))
 				yield return null;
 
 			AnalyticsManager.LogEvent(AnalyticsEvents.LogScreen, level);

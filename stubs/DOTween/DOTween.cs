@@ -24,7 +24,7 @@ namespace DG.Tweening
 
     public abstract class Tween
     {
-        internal float duration, elapsed, overshoot = 1.70158f;
+        internal float duration, elapsed, delay, overshoot = 1.70158f;
         internal int loops = 1;
         internal LoopType loopType;
         internal Ease ease = Ease.OutQuad;
@@ -53,6 +53,12 @@ namespace DG.Tweening
         internal bool Update()
         {
             if (!ReferenceEquals(target, null) && !target) return false;
+            if (delay > 0)
+            {
+                // The delay counts down first; the tween starts (and takes its from value) after it.
+                delay -= ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
+                return true;
+            }
             if (!started)
             {
                 started = true;
@@ -218,6 +224,8 @@ namespace DG.Tweening
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; return t; }
         public static T SetEase<T>(this T t, Ease ease, float overshoot) where T : Tween { t.ease = ease; t.overshoot = overshoot; return t; }
         public static T SetLoops<T>(this T t, int loops) where T : Tween { t.loops = loops; return t; }
+        public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = delay; return t; }
+        public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween { t.ignoreTimeScale = isIndependentUpdate; return t; }
         public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween { t.loops = loops; t.loopType = loopType; return t; }
     }
 }

@@ -153,6 +153,9 @@ namespace UnityEngine
             Engine.Log("[anim] " + name + " " + stateName);
         }
 
+        /// <summary>A normalizedTime of 0 starts the state from its beginning, even if it is playing.</summary>
+        public void Play(string stateName, int layer, float normalizedTime) => Play(stateName);
+
         public void SetTrigger(string name)
         {
             state = name;

@@ -39,7 +39,7 @@ namespace OBTAVEL.ADS
 				{
 					// Smart banner spans the full screen width, with its height scaled from a base
 					// of 40.
-					return new Vector2( Screen.width, 40f * banner_scale_to_screen );
+					return new Vector2( screen_width, 40f * banner_scale_to_screen );
 				}
 				else
 				{

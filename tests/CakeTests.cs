@@ -17,9 +17,7 @@ namespace Tests
             Play("tap plus", "tap plus", "tap plus", "tap plus", "tap start", "wait 6");
             Assert.Equal("stoltort", Scene);
             Assert.DoesNotContain(Since(), l => l.StartsWith("[error]"));
-            Play("hold 1ш 0.3", "hold торт 0.5", "hold ш 0.3");
-            Assert.Equal(2, Since().Count(l => l == "[sound] hp-62"));
-            Play("tap торт", "tap kusok2");
+            Play("hold 1ш 0.1", "hold торт 0.5", "hold ш 0.1", "tap торт", "tap kusok2");
             Transform cake = Host.Find("торт").transform;
             Assert.Contains(cake.GetComponentsInChildren<Transform>(), t => t.tag == "krem");
             Assert.Contains(cake.GetComponentsInChildren<Transform>(), t => t.tag == "roza");

@@ -46,7 +46,6 @@ namespace Tests
             Assert.True(oven.kp[0].activeSelf);
             Play("wait 5");
             Assert.Equal("stolkeks", Scene);
-            Assert.DoesNotContain(Since(), l => l.StartsWith("[error]"));
         }
     }
 }

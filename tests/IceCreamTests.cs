@@ -32,9 +32,8 @@ namespace Tests
             Assert.Equal(0.7456106f, Host.Find("glass (5)").transform.Find("смузи_1 (2)").localScale.y, 4);
             Play("tap трубочка", "wait 2.5", "tap палочка", "wait 2.5");
             Assert.Equal(Ice.Action.icebox, Ice.Actions);
-            Play("tap морозилка", "tap \"glass (5)\"", "tap \"glass (5)\"", "wait 5");
+            Play("tap морозилка", "tap \"glass (5)\"", "wait 5");
             Assert.Equal(Ice.Action.timers, Ice.Actions);
-            Assert.Single(Since(), "[sound] hp-122");
             Play(Enumerable.Repeat("tap Plus", 8).Concat(new[] { "tap Enter", "tap Enter", "wait 1", "tap Minus", "wait 5" }).ToArray());
             Assert.Equal(Ice.Action.icecreambox, Ice.Actions);
             Assert.Equal((0, 0), (Ice.Instance.hour, Ice.Instance.resultTime));

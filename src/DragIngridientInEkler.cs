@@ -71,7 +71,7 @@ public class DragIngridientInEkler : MonoBehaviour{
 		get
 		{
 			
-			Vector2 inputPos = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+			Vector2 inputPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			return inputPos;
 		}
 	}

@@ -192,7 +192,7 @@ public class Jam : MonoBehaviour {
 				if (Random.Range(0, 10) <= 6)
 				{
 					countFruit++;
-					Fruit = Object.Instantiate(FruitList[Random.Range(0, FruitList.Count)], PointList[0].transform.position, new Quaternion(0f, 0f, 0f, 0f)) as GameObject;
+					Fruit = Object.Instantiate(FruitList[Random.Range(0, FruitList.Count)], PointList[0].transform.position, new Quaternion(0f, 0f, 0f, 0f));
 					Fruit.AddComponent<JamMoveOutBasket>();
 					Fruit.transform.SetParent(Dish.transform);
 					Fruit.tag = "fruit";
@@ -202,7 +202,7 @@ public class Jam : MonoBehaviour {
 				}
 				else
 				{
-					Other = Object.Instantiate(OtherList[Random.Range(0, OtherList.Count)], PointList[0].transform.position, new Quaternion(0f, 0f, 0f, 0f)) as GameObject;
+					Other = Object.Instantiate(OtherList[Random.Range(0, OtherList.Count)], PointList[0].transform.position, new Quaternion(0f, 0f, 0f, 0f));
 					Other.AddComponent<JamMoveOutBasket>();
 					Other.transform.SetParent(Dish.transform);
 					Other.tag = "other";
@@ -221,10 +221,9 @@ public class Jam : MonoBehaviour {
 	/// </summary>
 	public bool DishFruit()
 	{
-		var componentsInChildren = Dish.GetComponentsInChildren<Transform>();
-		foreach (Transform transform in componentsInChildren)
+		foreach (Transform child in Dish.GetComponentsInChildren<Transform>())
 		{
-			if (transform.tag == "fruit")
+			if (child.tag == "fruit")
 			{
 				Dish.GetComponent<BoxCollider2D>().enabled = false;
 				return true;
@@ -240,10 +239,9 @@ public class Jam : MonoBehaviour {
 	/// </summary>
 	public bool DishOver()
 	{
-		var componentsInChildren = Dish.GetComponentsInChildren<Transform>();
-		foreach (Transform transform in componentsInChildren)
+		foreach (Transform child in Dish.GetComponentsInChildren<Transform>())
 		{
-			if (transform.tag == "other")
+			if (child.tag == "other")
 			{
 				return true;
 			}

@@ -102,8 +102,7 @@ public class JamInBank : MonoBehaviour
 				countClosedBank++;
 				bank2 = true;
 				spoonAnimator.Play("spoonJam1");
-				SpriteRenderer[] componentsInChildren = spoonAnimator.gameObject.GetComponentsInChildren<SpriteRenderer>();
-				foreach (SpriteRenderer spriteRenderer in componentsInChildren)
+				foreach (SpriteRenderer spriteRenderer in spoonAnimator.gameObject.GetComponentsInChildren<SpriteRenderer>())
 				{
 					if (spriteRenderer.name == "water (2)")
 					{
@@ -124,16 +123,15 @@ public class JamInBank : MonoBehaviour
 				countClosedBank++;
 				bank3 = true;
 				spoonAnimator.Play("spoonJam2");
-				SpriteRenderer[] componentsInChildren2 = spoonAnimator.gameObject.GetComponentsInChildren<SpriteRenderer>();
-				foreach (SpriteRenderer spriteRenderer2 in componentsInChildren2)
+				foreach (SpriteRenderer spriteRenderer in spoonAnimator.gameObject.GetComponentsInChildren<SpriteRenderer>())
 				{
-					if (spriteRenderer2.name == "water (2)")
+					if (spriteRenderer.name == "water (2)")
 					{
-						spriteRenderer2.sortingOrder += 2;
+						spriteRenderer.sortingOrder += 2;
 					}
 					else
 					{
-						spriteRenderer2.sortingOrder += 9;
+						spriteRenderer.sortingOrder += 9;
 					}
 				}
 				CountBank = 2;
@@ -144,16 +142,15 @@ public class JamInBank : MonoBehaviour
 				countClosedBank++;
 				bank4 = true;
 				spoonAnimator.Play("spoonJam3");
-				SpriteRenderer[] componentsInChildren3 = spoonAnimator.gameObject.GetComponentsInChildren<SpriteRenderer>();
-				foreach (SpriteRenderer spriteRenderer3 in componentsInChildren3)
+				foreach (SpriteRenderer spriteRenderer in spoonAnimator.gameObject.GetComponentsInChildren<SpriteRenderer>())
 				{
-					if (spriteRenderer3.name == "water (2)")
+					if (spriteRenderer.name == "water (2)")
 					{
-						spriteRenderer3.sortingOrder += 6;
+						spriteRenderer.sortingOrder += 6;
 					}
 					else
 					{
-						spriteRenderer3.sortingOrder += 13;
+						spriteRenderer.sortingOrder += 13;
 					}
 				}
 				CountBank = 3;
@@ -164,7 +161,7 @@ public class JamInBank : MonoBehaviour
 		// from counting twice.
 		if (gesture.pickedObject.name == "крышка" && bank1 && bank2 && bank3 && bank4)
 		{
-			upBank = gesture.pickedObject.gameObject;
+			upBank = gesture.pickedObject;
 			upBank.GetComponent<Animator>().Play("upBank");
 			AudioController.ReleaseStreams();
 			AudioController.PlaySound("hp-149");

@@ -8,32 +8,32 @@ public class JamMoveOutBasket : MonoBehaviour
 {
 	private void Start()
 	{
-		base.gameObject.AddComponent<Rigidbody2D>();
+		gameObject.AddComponent<Rigidbody2D>();
 		// Kept kinematic during the scripted fall so physics does not fight the tween.
 		GetComponent<Rigidbody2D>().isKinematic = true;
-		base.gameObject.transform.DOMove(Jam.Instance.PointList[1].transform.position, 0.1f).OnComplete(delegate
+		transform.DOMove(Jam.Instance.PointList[1].transform.position, 0.1f).OnComplete(delegate
 		{
-			base.gameObject.GetComponent<SpriteRenderer>().sortingOrder = 12;
+			gameObject.GetComponent<SpriteRenderer>().sortingOrder = 12;
 			GetComponent<Rigidbody2D>().isKinematic = false;
-			base.gameObject.transform.DOLocalMove(new Vector3(Jam.Instance.PointList[2].transform.localPosition.x + Random.Range(-1.5f, 1.5f), Jam.Instance.PointList[2].transform.localPosition.y + Random.Range(-0.8f, 1f)), 0.3f).SetEase(Ease.InSine);
+			transform.DOLocalMove(new Vector3(Jam.Instance.PointList[2].transform.localPosition.x + Random.Range(-1.5f, 1.5f), Jam.Instance.PointList[2].transform.localPosition.y + Random.Range(-0.8f, 1f)), 0.3f).SetEase(Ease.InSine);
 		}).SetEase(Ease.InSine);
 	}
 
 	private void OnMouseDown()
 	{
-		if (base.tag == "fruit")
+		if (tag == "fruit")
 		{
 			AudioController.ReleaseStreams();
 			// Random.Range with ints excludes the upper bound: picks 130..132.
 			AudioController.PlaySound("hp-" + Random.Range(130, 133));
-			int num = Random.Range(0, 100);
+			int chance = Random.Range(0, 100);
 			GetComponent<Rigidbody2D>().isKinematic = true;
 			// About a one-in-ten chance per tapped fruit to release the bug, at most once per
 			// scene.
-			if (num >= 90 && !Jam.Instance.IsTarakanKill)
+			if (chance >= 90 && !Jam.Instance.IsTarakanKill)
 			{
 				TarakanObj.TarakanMove();
-				Jam.Instance.Tarakan.SetActive(value: true);
+				Jam.Instance.Tarakan.SetActive(true);
 				Jam.Instance.IsTarakanKill = true;
 			}
 			DOVirtual.DelayedCall(0.4f, delegate
@@ -47,7 +47,7 @@ public class JamMoveOutBasket : MonoBehaviour
 			});
 			Fruit();
 		}
-		else if (base.tag == "other")
+		else if (tag == "other")
 		{
 			Other();
 		}
@@ -55,10 +55,10 @@ public class JamMoveOutBasket : MonoBehaviour
 
 	private void Fruit()
 	{
-		base.transform.DOMoveX(Jam.Instance.PointToBank[2].transform.position.x, 0.3f).SetEase(Ease.OutCubic);
-		base.transform.DOMoveY(Jam.Instance.PointToBank[2].transform.position.y, 0.3f).OnComplete(delegate
+		transform.DOMoveX(Jam.Instance.PointToBank[2].transform.position.x, 0.3f).SetEase(Ease.OutCubic);
+		transform.DOMoveY(Jam.Instance.PointToBank[2].transform.position.y, 0.3f).OnComplete(delegate
 		{
-			base.transform.SetParent(Jam.Instance.Bank.transform);
+			transform.SetParent(Jam.Instance.Bank.transform);
 			GetComponent<Rigidbody2D>().isKinematic = false;
 			GetComponent<AudioSource>().enabled = true;
 			if (!Jam.Instance.DishFruit())
@@ -70,7 +70,7 @@ public class JamMoveOutBasket : MonoBehaviour
 				CamProperties.CamSize.CamProperties(CamProperties.CamSize.CamPosX, CamProperties.CamSize.CamPosY, CamProperties.CamSize.CamOrthoSize, 1f, false);
 			}
 			Jam.Instance.allfruit++;
-			base.gameObject.AddComponent<JamStoveCollision>();
+			gameObject.AddComponent<JamStoveCollision>();
 			// Removes only this component; the fruit object stays in the jar.
 			Object.Destroy(this);
 		}).SetEase(Ease.OutBack, 5f);

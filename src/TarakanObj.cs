@@ -21,17 +21,14 @@ public class TarakanObj
 		float magnitude = (Jam.Instance.Tarakan.transform.position - pos).magnitude;
 		// Duration is distance over 2, giving a constant speed of 2 units per second, for example
 		// 3 units takes 1.5 s.
-		float num = magnitude / 2f;
-		return num;
+		return magnitude / 2f;
 	}
 
 	public static Quaternion LookAtTarakan()
 	{
-		float num = Mathf.Atan2(pos.y - Jam.Instance.Tarakan.transform.position.y, pos.x - Jam.Instance.Tarakan.transform.position.x);
-		// 57.29578 converts radians to degrees; subtracting 90 turns the sprite's up axis toward
-		// the target.
-		float z = 57.29578f * num - 90f;
-		Quaternion result = Quaternion.Euler(0f, 0f, z);
-		return result;
+		float angle = Mathf.Atan2(pos.y - Jam.Instance.Tarakan.transform.position.y, pos.x - Jam.Instance.Tarakan.transform.position.x);
+		// Subtracting 90 turns the sprite's up axis toward the target.
+		float z = Mathf.Rad2Deg * angle - 90f;
+		return Quaternion.Euler(0f, 0f, z);
 	}
 }

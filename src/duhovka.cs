@@ -39,7 +39,7 @@ public class duhovka : MonoBehaviour
     void Start()
     {
         GreenBtnGameObjects.GetComponent<SpriteRenderer>().enabled = false;
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         zapolnimform = true;
         miska.Play("idle");
         dverduhovka.Play("idle");

@@ -34,7 +34,7 @@ public class duhovkatort : MonoBehaviour
     {
         GreenBtnGameObjects.GetComponent<SpriteRenderer>().enabled = false;
         IsTimer = true;
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         tort.SetActive(false);
         miska.Play("idle");
         dverduhovka.Play("idle");

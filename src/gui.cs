@@ -18,7 +18,7 @@ public class gui : MonoBehaviour
     private string BackMusic = "GameBackground";
     void Start()
     {
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         // Menu initialisation runs only in the main menu scene.
         if (SceneManager.GetActiveScene().name == "MainMenu")
         {

@@ -39,11 +39,4 @@ public class ButtonBin : MonoBehaviour
     {
         Destroy(coll.gameObject);
     }
-
-    private void qe()
-    {
-        Jam.Instance.Dish.transform.DORotate(new Vector3(0, 0, 314), 1f);
-        AudioSource source = GetComponent<AudioSource>();
-        if (source != null) { source.Play(); }
-    }
 }

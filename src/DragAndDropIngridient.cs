@@ -120,7 +120,7 @@ public class DragAndDropIngridient : MonoBehaviour
         // Triggers only on exactly the third drop, so later drops do not raise the flag again.
         if (perenos == 3)
         {
-            Drawline.ar = true;
+            Drawline.pancakeDone = true;
         }
         draggingItem = false;
     }

@@ -19,7 +19,7 @@ public class Drawline : MonoBehaviour
     /// Static flag shared with DragAndDropIngridient; it is cleared in Start so a new scene begins
     /// with it false.
     /// </summary>
-    public static bool ar = false;
+    public static bool pancakeDone = false;
     float timeris=0, timedraw=0;
     public static Color32 colorsirop;
     // Awake is called when the script instance is being loaded.
@@ -42,7 +42,7 @@ public class Drawline : MonoBehaviour
     void Start()
     {
         // Resets a static value that would otherwise carry over from the previous scene.
-        ar = false;
+        pancakeDone = false;
     }
     Vector3 blinpos;
     Vector3 mousepos;
@@ -96,7 +96,7 @@ public class Drawline : MonoBehaviour
                     // raised.
                     if (timeris >= 2)
                     {
-                        ar = true;
+                        pancakeDone = true;
                     }
                     mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
                     mousePos.z = 0;

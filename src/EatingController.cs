@@ -23,7 +23,7 @@ public class EatingController : MonoBehaviour
 
     /// <summary>
     /// Stages the carried dessert before any Start runs: the persistent object is copied onto the
-    /// plate, and the original is hidden until ky shows it again for eating.
+    /// plate, and the original is hidden until StartEating shows it again for eating.
     /// </summary>
     private void Awake()
     {
@@ -37,7 +37,7 @@ public class EatingController : MonoBehaviour
             DontDest = GameObject.FindWithTag("DontDestroy");
             // Renamed so later name lookups can find it.
             DontDest.name = "DontDest";
-            Instans = Instantiate(DontDest, new Vector2(-0.2f, 0.25f), Quaternion.identity) as GameObject;
+            Instans = Instantiate(DontDest, new Vector2(-0.2f, 0.25f), Quaternion.identity);
             Instans.transform.parent = tortInTarelka.transform;
             DontDest.SetActive(false);
             Instans.transform.localPosition = new Vector3(0f, 0f, 0f);
@@ -208,13 +208,13 @@ public class EatingController : MonoBehaviour
         }
         if (jam == false)
         {
-            // Puts the hidden original under tort; ky later resets its local transform and shows
-            // it.
+            // Puts the hidden original under tort; StartEating later resets its local transform and
+            // shows it.
             DontDest.transform.parent = tort.transform;
         }
     }
 
-    private void ky()
+    private void StartEating()
     {
 
         // A duration of 0 makes the tween snap instantly to the eating spot.
@@ -311,8 +311,8 @@ public class EatingController : MonoBehaviour
             }
         }
 
-        // The walk takes 3 seconds; when it completes, ky switches to the eating pose.
-        peppa.gameObject.transform.DOLocalMove(new Vector3(241.2f, -68.1f), 3).OnComplete(() => { ky(); });
+        // The walk takes 3 seconds; when it completes, StartEating switches to the eating pose.
+        peppa.gameObject.transform.DOLocalMove(new Vector3(241.2f, -68.1f), 3).OnComplete(StartEating);
         if (jam == false)
         {
             // The jar is kept only in a jam round.

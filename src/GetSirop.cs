@@ -37,7 +37,6 @@ public class GetSirop : MonoBehaviour {
 	private List <GameObject> SiropList;
 	private  Color32 siropColor;
 	private  GameObject newListParticle;
-	private static Dictionary<string, int> kq;
 
 	void Start () {
 		SiropList = new List<GameObject> ();

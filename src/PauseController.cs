@@ -46,7 +46,7 @@ public class PauseController : MonoBehaviour {
         } else  {
             pannel.localScale = pannel_shown? Vector3.one : Vector3.zero;
             pannel.gameObject.SetActive(pannel_shown);
-            qa();
+            ResumeIfHidden();
         }
         blocker.SetActive(pannel_shown);
     }
@@ -55,7 +55,7 @@ public class PauseController : MonoBehaviour {
         ShowPannel(!pannel_shown);
     }
 
-    void qa(){
+    void ResumeIfHidden(){
         if (!pannel_shown) {
             Time.timeScale = 1;
             AudioListener.pause = false;

@@ -2,9 +2,9 @@ using OBTAVEL;
 using UnityEngine;
 
 /// <summary>
-/// The pancake table. Syrup can be poured from the start; once the pancake is done (Drawline.ar, set
-/// by the syrup line or the third topping) the toppings left on the table go, and the pancake is
-/// carried to the eating scene.
+/// The pancake table. Syrup can be poured from the start; once the pancake is done
+/// (Drawline.pancakeDone, set by the syrup line or the third topping) the toppings left on the
+/// table go, and the pancake is carried to the eating scene.
 /// </summary>
 public class stolblin : MonoBehaviour
 {
@@ -19,7 +19,7 @@ public class stolblin : MonoBehaviour
 
     private void Update()
     {
-        if (Drawline.ar && !dest)
+        if (Drawline.pancakeDone && !dest)
         {
             dest = true;
             activesirop = false;

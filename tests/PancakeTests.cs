@@ -19,7 +19,7 @@ namespace Tests
             Vector3[] line = Host.Find("Drawline").GetComponent<LineRenderer>().positions;
             Assert.Equal(26, line.Length);
             Assert.Equal(-1, line[0].y, 3);
-            Assert.False(Drawline.ar);
+            Assert.False(Drawline.pancakeDone);
             LineParticle syrup = Host.Find("блин2").GetComponentInChildren<LineParticle>();
             Assert.NotEmpty(syrup.pointVector3);
             Assert.Equal((Color)new Color32(255, 215, 0, 255), syrup.m_ColorLine.colorKeys[0].color);
@@ -37,7 +37,7 @@ namespace Tests
             Open("level1");
             Play("tap ваниль", "drag \"ягода 1\" блин1", "drag \"ягода 2\" 5,5");
             Assert.Equal(1, Host.Find("блин22").transform.childCount);
-            Assert.False(Drawline.ar);
+            Assert.False(Drawline.pancakeDone);
             Play("drag \"ягода 3\" блин1", "wait 3");
             Assert.Equal("Eating", Scene);
             Assert.True(stolblin.dest);

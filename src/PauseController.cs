@@ -36,13 +36,7 @@ public class PauseController : MonoBehaviour {
             }
             // Shown scale is 2 when tweened but 1 when set directly.
             pannel.DOScale (pannel_shown? 2 : 0, anim_duration).SetEase (easing).SetUpdate (true)
-                .OnComplete (() => {
-                    if (!pannel_shown) {
-                        Time.timeScale = 1;
-                        AudioListener.pause = false;
-                        pannel.gameObject.SetActive (false);
-                    }
-                });
+                .OnComplete (ResumeIfHidden);
         } else  {
             pannel.localScale = pannel_shown? Vector3.one : Vector3.zero;
             pannel.gameObject.SetActive(pannel_shown);
